@@ -1,0 +1,14 @@
+public class ChallengeQuestion
+{
+	[UnityEngine.NotRenamed]
+	public int id;
+
+	[UnityEngine.NotRenamed]
+	public string text;
+
+	[UnityEngine.NotRenamed]
+	public static RegistrationInfo New()
+	{
+		return new RegistrationInfo();
+	}
+}

@@ -1,0 +1,9 @@
+using pumpkin.display;
+using pumpkin.events;
+
+public class GoldDisplay : BUFAsset
+{
+    public GoldDisplay()
+    {
+    }
+}

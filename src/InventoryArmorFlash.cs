@@ -1,0 +1,12 @@
+using pumpkin.display;
+
+public class InventoryArmorFlash : IInventoryArmor
+{
+	public InventoryArmorFlash()
+	{
+	}
+
+	public void Init()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using pumpkin.display;
+
+public class InventoryFlash : IInventory
+{
+	public InventoryFlash()
+	{
+	}
+
+	public void Init()
+	{
+	}
+}

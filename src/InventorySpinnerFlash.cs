@@ -1,0 +1,13 @@
+using pumpkin.display;
+using UnityEngine;
+
+public class InventorySpinnerFlash : IInventorySpinner
+{
+	public InventorySpinnerFlash()
+	{
+	}
+
+	public void Init()
+	{
+	}
+}

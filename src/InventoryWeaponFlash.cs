@@ -1,0 +1,9 @@
+public class InventoryWeaponFlash : IInventoryWeapon
+{
+	public InventoryWeaponFlash() {}
+	
+	public void Init()
+	{
+		//do nothing
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ItemInfoSpinner : ItemInfo {
+
+	[NotRenamed]
+	public Spinner spinnerScript;
+}

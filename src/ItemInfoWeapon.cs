@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ItemInfoWeapon : ItemInfo {
+	
+	[NotRenamed]
+	public BaseWeapon weaponScript;
+	
+	[NotRenamed]
+	public bool isRiftKey;
+}

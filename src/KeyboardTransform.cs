@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class KeyboardTransform : ITransformInput
+{
+    public KeyboardTransform() { }
+
+	public bool GetTransformationInput()
+	{
+		return Input.GetKeyUp(Singletons.gameManager.keyCodeTransformation) && !Singletons.gameManager.isPaused;
+	}
+}

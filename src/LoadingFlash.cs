@@ -1,0 +1,9 @@
+public class LoadingFlash : ILoading
+{
+	public LoadingFlash() {}
+	
+	public void Init()
+	{
+		//do nothing
+	}
+}

@@ -1,0 +1,9 @@
+public class LoadingMobile : ILoading
+{
+	public LoadingMobile() {}
+	
+	public void Init()
+	{
+		EView.LOADING.Show();
+	}
+}

@@ -1,0 +1,9 @@
+public class LoginFlash : ILogin
+{
+	public LoginFlash() {}
+	
+	public void Init()
+	{
+		//do nothing
+	}
+}

@@ -1,0 +1,11 @@
+public class LoginMobile : ILogin
+{
+	public BUFContainer loginIntancied;
+	
+	public LoginMobile() {}
+	
+	public void Init()
+	{
+		loginIntancied = (BUFContainer)EPrompt.LOGIN.Show();
+	}
+}

@@ -1,0 +1,72 @@
+using pumpkin.display;
+
+public class MessageBox : BUFAsset
+{
+    public const string largeLabel = "large";
+    public const string largeTitleLabel = "largeTitle";
+    public const string mediumLabel = "medium";
+    public const string mediumTitleLabel = "mediumTitle";
+    public const string smallLabel = "small";
+
+    private MovieClip mc_picture;
+    private MovieClip mc_messageBox;
+    private pumpkin.text.TextField mc_description;
+    private pumpkin.text.TextField mc_title;
+
+    public MessageBox(MovieClip _display) : base(_display)
+    {
+        mc_messageBox = display.getChildByName<MovieClip>("mc_messageBox");
+        mc_picture = display.getChildByName<MovieClip>("mc_picture");
+        mc_picture.gotoAndStop(1);
+
+        mc_description = (mc_messageBox.getChildByName<MovieClip>("mc_description")).getChildByName<pumpkin.text.TextField>("txt_label");
+        mc_title = (mc_messageBox.getChildByName<MovieClip>("mc_title")).getChildByName<pumpkin.text.TextField>("txt_label");
+
+        display.stop();
+    }
+
+    public void ShowMessage(string _title, string _description, string _picture)
+    {
+        if (_picture == string.Empty)
+        {
+            mc_picture.visible = false;
+        }
+        else
+        {
+            mc_picture.visible = true;
+            mc_picture.gotoAndStop(_picture);
+        }
+
+        if (_title != string.Empty)
+        {
+            mc_title.text = _title;
+            mc_description.text = _description;
+
+            if (mc_description.numLines == 1)
+            {
+                mc_messageBox.gotoAndStop(mediumTitleLabel);
+            }
+            else
+            {
+                mc_messageBox.gotoAndStop(largeTitleLabel);
+            }
+        }
+        else
+        {
+            mc_description.text = _description;
+
+            if (mc_description.numLines == 1)
+            {
+                mc_messageBox.gotoAndStop(smallLabel);
+            }
+            else if (mc_description.numLines == 2)
+            {
+                mc_messageBox.gotoAndStop(mediumLabel);
+            }
+            else
+            {
+                mc_messageBox.gotoAndStop(largeLabel);
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OffMeshNode : MonoBehaviour {
+
+    void Start()
+    {
+        Destroy(this.gameObject);
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class OptionsFlash : IOptions
+{
+		public OptionsFlash()
+		{
+		}
+
+		public void Init()
+		{
+		}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PauseFlash : IPause
+{
+		public PauseFlash()
+		{
+		}
+
+		public void Init()
+		{
+		}
+}

@@ -1,0 +1,16 @@
+public class Preference
+{
+    [UnityEngine.NotRenamedAttribute]
+	public string key;
+    [UnityEngine.NotRenamedAttribute]
+	public string data;
+	
+	[UnityEngine.NotRenamedAttribute]
+	public static Preference New()
+	{
+		Preference vResult = new Preference() {
+		};
+		
+		return vResult;
+	}
+}

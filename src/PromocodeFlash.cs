@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PromocodeFlash : IPromocode
+{
+		public PromocodeFlash()
+		{
+		}
+
+		public void Init(bool isInGame)
+		{
+		}
+}

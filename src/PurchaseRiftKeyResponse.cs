@@ -1,0 +1,23 @@
+public class PurchaseRiftKeyResponse
+{
+    [UnityEngine.NotRenamed]
+    public string sessionId;
+
+    [UnityEngine.NotRenamed]
+    public string riftKey;
+
+    [UnityEngine.NotRenamed]
+    public bool success;
+
+    [UnityEngine.NotRenamed]
+    public int gold;
+
+    [UnityEngine.NotRenamed]
+    public HAMError error;
+
+    [UnityEngine.NotRenamed]
+    public static PurchaseComponentResponse New()
+    {
+        return new PurchaseComponentResponse();
+    }
+}

@@ -1,0 +1,8 @@
+public class ShrineInventoryData
+{
+	[UnityEngine.NotRenamed]
+	public int componentId;
+
+	[UnityEngine.NotRenamed]
+	public int levelUnlocked;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ShrineMenuFlash : IShrineMenu
+{
+    public void Init()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ShrineMenuMobile : IShrineMenu
+{
+    private ShrineMobileDisplay display;
+
+    public void Init()
+    {
+        EView.SHRINE.Show();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StartMenu : MonoBehaviour
+{
+    private void Start()
+    {
+        Singletons.menu.ShowStartMenu(false);
+    }
+}

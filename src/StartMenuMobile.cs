@@ -1,0 +1,9 @@
+public class StartMenuMobile : IStartMenu
+{
+    private StartMobileDisplay display;
+
+    public void Init()
+    {
+        EView.START.Show();
+    }
+}

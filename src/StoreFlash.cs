@@ -1,0 +1,6 @@
+public class StoreFlash : IStore
+{
+	public void Init(int _money)
+	{
+	}
+}

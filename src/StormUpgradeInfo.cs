@@ -1,0 +1,10 @@
+/// <summary>
+/// Upgrade info ficheiro
+/// </summary>
+public class StormUpgradeInfo {
+
+	public int levelUnlocked;
+
+	public StormUpgradeInfo()
+	{ }
+}

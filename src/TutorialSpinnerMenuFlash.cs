@@ -1,0 +1,6 @@
+public class TutorialSpinnerMenuFlash : ITutorialSpinnerMenu
+{
+	public void Init()
+	{
+	}
+}

@@ -1,0 +1,18 @@
+public class UnlockedComponent
+{
+    [UnityEngine.NotRenamedAttribute]
+	public int componentId;
+    [UnityEngine.NotRenamedAttribute]
+	public int levelUnlocked;
+    [UnityEngine.NotRenamedAttribute]
+	public string type;
+	
+	[UnityEngine.NotRenamedAttribute]
+	public static UnlockedComponent New()
+	{
+		UnlockedComponent vResult = new UnlockedComponent() {
+		};
+		
+		return vResult;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class WarriorFlash : IWarrior {
+
+	public void Init(bool isFromStart) {
+	}
+}

@@ -1,0 +1,22 @@
+public class WeaponStaticData
+{
+    [UnityEngine.NotRenamedAttribute]
+	public int componentId;
+    [UnityEngine.NotRenamedAttribute]
+	public int price;
+    [UnityEngine.NotRenamedAttribute]
+	public string gameAsset;
+    [UnityEngine.NotRenamedAttribute]
+	public bool pickable;
+    [UnityEngine.NotRenamedAttribute]
+	public bool buyable;
+	
+	[UnityEngine.NotRenamedAttribute]
+	public static WeaponStaticData New()
+	{
+		WeaponStaticData vResult = new WeaponStaticData() {
+		};
+		
+		return vResult;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class WebServiceInfo {
+
+	[NotRenamed]
+	public string text;
+	[NotRenamed]
+	public string error;
+	[NotRenamed]
+	public bool isSuccess;
+}
