@@ -25,7 +25,7 @@ public class BUFContainer : MovieClip, IDisposable {
 	private float frameOut;
 	private float blockerAlphaFrameRatio;
 
-	public BUFContainer( string linkage, bool useBlocker ):base( linkage ) {
+	public BUFContainer( string linkage, bool useBlocker = false ):base( linkage ) {
 
 		if (MovieClipOverlayCameraBehaviour.instance == null) {
 			return;

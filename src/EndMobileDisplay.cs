@@ -2,7 +2,7 @@ using pumpkin.display;
 using pumpkin.events;
 using pumpkin.text;
 
-public class EndMobileDisplay : VALBETIAContainer
+public class EndMobileDisplay : BUFContainer
 {
 
     private const string        LOCALIZATION_SECTION                     = "EndScreen";

@@ -1,7 +1,7 @@
 using pumpkin.display;
 using pumpkin.text;
 
-public class GenericPopupMobileDisplay : VALBETIAContainer
+public class GenericPopupMobileDisplay : BUFContainer
 {
 
     protected MovieClip mc_title;

@@ -40,7 +40,7 @@ public class Hurricane : StormAttack
 		}
 		else if (other.tag == "Destructible")
 		{
-			other.GetComponent<GPIBase>().Hit(CharacterBase.AttackType.STORM_ATTACK_REVERSE);
+			other.GetComponent<GPIBase>().Hit(CharacterBase.AttackType.STORM_ATTACK_REVERSE, Singletons.player.weapon);
 		}
 		else if (isEnemy && other.tag == "Player")
 		{

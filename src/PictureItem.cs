@@ -1,6 +1,6 @@
 using pumpkin.display;
 
-public class PictureItem : VALBETIAAsset
+public class PictureItem : BUFAsset
 {
     public MovieClip mc_item;
 

@@ -1,7 +1,7 @@
 using pumpkin.display;
 using pumpkin.events;
 
-public class SubMenu : VALBETIAAsset
+public class SubMenu : BUFAsset
 {
 
     public delegate void OnPreviousItem();

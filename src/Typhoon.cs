@@ -49,7 +49,7 @@ public class Typhoon : StormAttack
 		}
 		else if (other.tag == "Destructible")
 		{
-			other.GetComponent<GPIBase>().Hit(CharacterBase.AttackType.STORM_ATTACK);
+			other.GetComponent<GPIBase>().Hit(CharacterBase.AttackType.STORM_ATTACK, Singletons.player.weapon);
 		}
 		else if (isEnemy && other.tag == "Player")
 		{

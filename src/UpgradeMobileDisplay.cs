@@ -65,17 +65,17 @@ public class UpgradeMobileDisplay : BUFContainer {
 		mc_title = GetMC("mc_title");
 
 		// SUBPANELS
-		obj_weaponUpgrade = new WeaponUpgradePanel(childMovieClip[ "obj_weaponUpgrade"]);
+		obj_weaponUpgrade = new WeaponUpgradePanel((MovieClip)childMovieClip[ "obj_weaponUpgrade"]);
 		obj_weaponUpgrade.OnUpgradeHandler += OnUpgrade;
 
-		obj_weaponAscension = new WeaponAscensionPanel(childMovieClip[ "obj_weaponAscension"]);
+		obj_weaponAscension = new WeaponAscensionPanel((MovieClip)childMovieClip[ "obj_weaponAscension"]);
 		obj_weaponAscension.OnApplyAscensionHandler += OnWeaponAscension;
 
-		obj_armorAscension = new ArmorAscensionPanel(childMovieClip[ "obj_armorAscension"]);
+		obj_armorAscension = new ArmorAscensionPanel((MovieClip)childMovieClip[ "obj_armorAscension"]);
 		obj_armorAscension.OnApplyAscensionHandler += OnArmorAscension;
 
-		obj_itemLargeIcon = new UpgradeLargeItemIcon( childMovieClip[ "obj_itemLargeIcon"]);
-		obj_subMenu = new SubMenu( childMovieClip[ "obj_subMenu"]);
+		obj_itemLargeIcon = new UpgradeLargeItemIcon((MovieClip)childMovieClip[ "obj_itemLargeIcon"]);
+		obj_subMenu = new SubMenu((MovieClip)childMovieClip[ "obj_subMenu"]);
 		obj_subMenu.OnNextItemHandler += NextItem;
 		obj_subMenu.OnPreviousItemHandler += PreviousItem;
 

@@ -1,0 +1,120 @@
+// The host: what Unity's player would do for the boot scene. It has the scenes built (Scenes.cs), runs the engine
+// stand-in's frames in real time, and turns the typed lines on standard input into what a player's finger does.
+// Commands (one a line): wait <seconds> | click <name> [at] | press <name> [at] | release <name> |
+// type <name> <text> | key <KeyCode> | joystick <x> <y> | screen | quit
+// A <name> is a display object's name or dotted path on the screen (e.g. btn_login, mc_username.txt_label);
+// <at> (0..1) is the point along it that the finger touches. Every command but wait and screen lets 0.5 s pass.
+using System;
+using System.Globalization;
+using System.Threading;
+using pumpkin.display;
+using pumpkin.text;
+using pumpkin.ui;
+using UnityEngine;
+
+public static class Program
+{
+	const float frameTime = 1f / 30f;
+
+	public static void Main(string[] args)
+	{
+		Application.sceneBuilder = Scenes.Build;
+		Application.LoadLevel("SceneLoader");
+		Run(1f);
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#")) continue;
+			Console.WriteLine("> " + line.Trim());
+			if (!Command(words)) break;
+		}
+	}
+
+	// Runs the frames of that much game time, paced in real time so that the web server's answers arrive meanwhile.
+	public static void Run(float seconds)
+	{
+		for (float t = 0; t < seconds; t += frameTime)
+		{
+			Engine.Step(frameTime);
+			Thread.Sleep((int)(frameTime * 1000));
+		}
+	}
+
+	static bool Command(string[] words)
+	{
+		string arg = words.Length > 1 ? words[1] : "";
+		float at = words.Length > 2 ? Number(words[2]) : 0.5f;
+		switch (words[0])
+		{
+		case "quit":
+			return false;
+		case "wait":
+			Run(Number(arg));
+			return true;
+		case "screen":
+			PrintScreen();
+			return true;
+		case "click":
+			UserInputHelper.Click(arg, at);
+			break;
+		case "press":
+			UserInputHelper.Press(arg, at);
+			break;
+		case "release":
+			UserInputHelper.Release(arg);
+			break;
+		case "type":
+			UserInputHelper.Type(arg, words.Length > 2 ? words[2] : "");
+			break;
+		case "key":
+			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+			UserInputHelper.Key(key);
+			Input.SetKey(key, true);
+			Run(frameTime);
+			Input.SetKey(key, false);
+			break;
+		case "joystick":
+			EasyJoystick.hostAxis = new Vector2(Number(arg), words.Length > 2 ? Number(words[2]) : 0);
+			break;
+		default:
+			Console.WriteLine("unknown command: " + words[0]);
+			return true;
+		}
+		Run(0.5f);
+		return true;
+	}
+
+	static float Number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	// The open views and prompts, with their visible buttons and texts.
+	public static void PrintScreen()
+	{
+		Console.WriteLine("--- screen ---");
+		Print(MovieClipOverlayCameraBehaviour.instance.stage, "");
+		Console.WriteLine("--------------");
+	}
+
+	static void Print(DisplayObjectContainer container, string indent)
+	{
+		for (int i = 0; i < container.numChildren; i++)
+		{
+			DisplayObject child = container.getChildAt<DisplayObject>(i);
+			if (child == null || !child.visible) continue;
+			TextField text = child as TextField;
+			if (text != null)
+			{
+				if (!string.IsNullOrEmpty(text.text)) Console.WriteLine(indent + child.name + ": " + text.text.Replace("\n", " / "));
+				continue;
+			}
+			string name = child.name ?? "";
+			bool shown = name.StartsWith("view_") || name.StartsWith("prompt_") || name.StartsWith("btn_") || name.StartsWith("tgl_");
+			MovieClip clip = child as MovieClip;
+			if (shown) Console.WriteLine(indent + name + (clip != null && clip.currentLabel != null ? " [" + clip.currentLabel + "]" : ""));
+			if (child is DisplayObjectContainer) Print((DisplayObjectContainer)child, shown ? indent + "  " : indent);
+		}
+	}
+}

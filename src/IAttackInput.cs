@@ -1,0 +1,8 @@
+public interface IAttackInput
+{
+	void Init(BaseWeapon weapon);
+	bool IsAttackTriggered();
+	bool IsChargeTriggered();
+	bool IsCharging();
+	void OnUpdate();
+}

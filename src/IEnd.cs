@@ -1,0 +1,4 @@
+public interface IEnd
+{
+	void Init();
+}

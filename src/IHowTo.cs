@@ -1,0 +1,4 @@
+public interface IHowTo
+{
+	void Init();
+}

@@ -1,0 +1,4 @@
+public interface IInventory
+{
+	void Init();
+}

@@ -1,0 +1,4 @@
+public interface IInventoryArmor
+{
+	void Init();
+}

@@ -1,0 +1,4 @@
+public interface IInventorySpinner
+{
+	void Init();
+}

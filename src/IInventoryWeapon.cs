@@ -1,0 +1,4 @@
+public interface IInventoryWeapon
+{
+	void Init();
+}

@@ -1,0 +1,4 @@
+public interface ILoading
+{
+	void Init();
+}

@@ -1,0 +1,4 @@
+public interface ILogin
+{
+	void Init();
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IMoveInput
+{
+	void Init();
+	Vector3 GetDirectionInput();
+	void ActivateControle(bool activated);
+}

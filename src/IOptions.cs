@@ -1,0 +1,4 @@
+public interface IOptions
+{
+	void Init();
+}

@@ -1,0 +1,5 @@
+public interface IOtherInput
+{
+	bool GetInventoryInput();
+	bool GetPauseInput();
+}

@@ -1,0 +1,4 @@
+public interface IPause
+{
+	void Init();
+}

@@ -1,0 +1,4 @@
+public interface IPromocode
+{
+	void Init(bool isInGame);
+}

@@ -1,0 +1,4 @@
+public interface IRegister
+{
+	void Init();
+}

@@ -1,0 +1,4 @@
+public interface IShrineMenu
+{
+	void Init();
+}

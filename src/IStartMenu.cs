@@ -1,0 +1,4 @@
+public interface IStartMenu
+{
+	void Init();
+}

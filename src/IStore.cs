@@ -1,0 +1,4 @@
+public interface IStore
+{
+	void Init(int _money);
+}

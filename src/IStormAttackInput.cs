@@ -1,0 +1,4 @@
+public interface IStormAttackInput
+{
+	bool GetStormAttackInput();
+}

@@ -1,0 +1,4 @@
+public interface ITransformInput
+{
+	bool GetTransformationInput();
+}

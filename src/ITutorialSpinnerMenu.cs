@@ -1,0 +1,4 @@
+public interface ITutorialSpinnerMenu
+{
+	void Init();
+}

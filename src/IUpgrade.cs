@@ -1,0 +1,7 @@
+public interface IUpgrade
+{
+	void Init();
+	void ShowWeaponUpgrade();
+	void ShowWeaponAscension();
+	void ShowArmorAscension();
+}

@@ -1,0 +1,4 @@
+public interface IWarrior
+{
+	void Init(bool isFromStart);
+}

@@ -1,0 +1,6 @@
+// Spawn chance of a loot for one container category
+[System.Serializable]
+public class LootData {
+
+	public int percentSpawn;
+}

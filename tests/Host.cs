@@ -1,0 +1,52 @@
+using System;
+using System.Threading;
+using pumpkin.display;
+using pumpkin.ui;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as example/ does (the boot scene through Scenes.Build) and runs its frames.
+public static class Host
+{
+	public const float frameTime = 1f / 30f;
+
+	public static void Boot()
+	{
+		Engine.Reset();
+		PlayerPrefs.filePath = System.IO.Path.GetTempFileName();
+		Application.sceneBuilder = Scenes.Build;
+		Application.LoadLevel("SceneLoader");
+		Frames(1.5f);
+	}
+
+	public static void Frames(float seconds)
+	{
+		for (float t = 0; t < seconds; t += frameTime) Engine.Step(frameTime);
+	}
+
+	// Runs frames until the condition holds (web answers come in real time), failing after a few seconds.
+	public static void Until(Func<bool> condition, string what)
+	{
+		DateTime end = DateTime.Now.AddSeconds(10);
+		while (!condition())
+		{
+			Assert.True(DateTime.Now < end, "timed out waiting for " + what);
+			Engine.Step(frameTime);
+			Thread.Sleep(5);
+		}
+		Frames(0.5f);
+	}
+
+	public static void Click(string name, float at = 0.5f)
+	{
+		UserInputHelper.Click(name, at);
+		Frames(0.5f);
+	}
+
+	public static DisplayObject Find(string name)
+	{
+		return UserInputHelper.Find(MovieClipOverlayCameraBehaviour.instance.stage, name);
+	}
+}
