@@ -11,6 +11,7 @@ public static class Scenes
 	public static void Build(string level)
 	{
 		if (level == "SceneLoader") Boot();
+		else Level.Build(level);
 	}
 
 	static GameObject Kept(string name)

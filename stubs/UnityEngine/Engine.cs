@@ -281,6 +281,7 @@ namespace UnityEngine
 		// game time: the sum of the scaled frame times
 		public static float time { get; private set; }
 		public static float timeScale = 1;
+		// the sum of the unscaled frame times (the host runs the frames)
 		public static float realtimeSinceStartup { get; private set; }
 
 		internal static void Advance(float dt)

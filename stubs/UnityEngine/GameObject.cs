@@ -61,11 +61,24 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
+			Serialize(c);
 			c.go = this;
 			components.Add(c);
 			Engine.components.Add(c);
 			Engine.Wake(c);
 			return c;
+		}
+
+		// Unity's serializer gives a script's null public (or [SerializeField]) arrays and lists an empty value
+		static void Serialize(Component c)
+		{
+			if (!(c is MonoBehaviour)) return;
+			foreach (var f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+				if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && f.GetValue(c) == null)
+				{
+					if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+				}
 		}
 
 		public Component GetComponent(Type type)
@@ -105,8 +118,8 @@ namespace UnityEngine
 			foreach (Transform child in trans.children) { child.gameObject.Collect(list, all); if (!all && list.Count > 0) return; }
 		}
 
-		// calls the method of that name on every script of this object (used by plug-ins such as iTween's oncomplete)
-		public void SendMessage(string methodName, object value = null)
+		// calls the method of that name on every script of this object
+		internal void SendMessage(string methodName, object value = null)
 		{
 			foreach (Component c in components.ToArray()) Engine.Send(c, methodName, value);
 		}

@@ -42,8 +42,6 @@ namespace UnityEngine
 
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-		public int childCount { get { return children.Count; } }
-
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 
 		public Vector3 TransformPoint(Vector3 p)

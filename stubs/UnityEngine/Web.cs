@@ -20,11 +20,8 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<string[]> request;
 
-		public string url { get; private set; }
-
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			var content = new FormUrlEncodedContent(form.fields);
 			request = Task.Run(async () =>
 			{
