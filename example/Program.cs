@@ -44,7 +44,7 @@ public static class Program
 	static bool Command(string[] words)
 	{
 		string arg = words.Length > 1 ? words[1] : "";
-		float at = words.Length > 2 ? Number(words[2]) : 0.5f;
+		float at = words.Length > 2 && words[0] != "type" ? Number(words[2]) : 0.5f;
 		switch (words[0])
 		{
 		case "quit":
@@ -107,14 +107,28 @@ public static class Program
 			TextField text = child as TextField;
 			if (text != null)
 			{
-				if (!string.IsNullOrEmpty(text.text)) Console.WriteLine(indent + child.name + ": " + text.text.Replace("\n", " / "));
+				if (!string.IsNullOrEmpty(text.text) && !UnderDots(container, text)) Console.WriteLine(indent + child.name + ": " + text.text.Replace("\n", " / "));
 				continue;
 			}
 			string name = child.name ?? "";
+			// a password's dots clip shows one dot a typed character (frame = length + 1)
+			if (name.StartsWith("mc_passwordDots") && child is MovieClip && ((MovieClip)child).currentFrame > 1) Console.WriteLine(indent + name + ": " + new string('\u2022', ((MovieClip)child).currentFrame - 1));
 			bool shown = name.StartsWith("view_") || name.StartsWith("prompt_") || name.StartsWith("btn_") || name.StartsWith("tgl_");
 			MovieClip clip = child as MovieClip;
 			if (shown) Console.WriteLine(indent + name + (clip != null && clip.currentLabel != null ? " [" + clip.currentLabel + "]" : ""));
 			if (child is DisplayObjectContainer) Print((DisplayObjectContainer)child, shown ? indent + "  " : indent);
 		}
+	}
+
+	// A typed password lies under the dots clip that shows its length, while that clip is visible.
+	static bool UnderDots(DisplayObjectContainer field, TextField text)
+	{
+		if (field.parent == null || field.name == null || !field.name.Contains("assword") || field.name.EndsWith("Label")) return false;
+		for (int i = 0; i < field.parent.numChildren; i++)
+		{
+			MovieClip dots = field.parent.getChildAt<MovieClip>(i);
+			if (dots != null && dots.visible && dots.name != null && dots.name.StartsWith("mc_passwordDots") && dots.currentFrame == Math.Min(text.text.Length + 1, dots.totalFrames)) return true;
+		}
+		return false;
 	}
 }

@@ -61,28 +61,140 @@ public static class Scenes
 		Kept("RedeemCodeManager").AddComponent<RedeemCodeManager>().whereToBuyUrl = "http://127.0.0.1:8085/where-to-buy";
 	}
 
-	// The item catalog of ItemManager: prefabs named after the static data's gameAsset, in the warriors' order.
+	// The item catalog of ItemManager: prefabs named after the static data's gameAsset, in the warriors' order, with the
+	// parts that the scripts reach once they are instantiated onto the player (model anchors, FX, attack data, hit box).
 	static void Catalog(Inventory inventory)
 	{
+		System.Func<GameObject, string, Vector3, GameObject> part = (parent, name, at) =>
+		{
+			GameObject go = Child(parent, name);
+			go.transform.localPosition = at;
+			return go;
+		};
+		System.Func<GameObject, string, ParticleSystem> fx = (parent, name) => Child(parent, name).AddComponent<ParticleSystem>();
+		System.Func<string, GameObject> fxPrefab = name =>
+		{
+			GameObject go = Prefab(name);
+			go.AddComponent<ParticleSystem>();
+			return go;
+		};
+		GameObject rangeBox = Prefab("RangeBox");
+		rangeBox.AddComponent<RangeBox>();
+		BoxCollider hitBox = rangeBox.AddComponent<BoxCollider>();
+		hitBox.isTrigger = true;
+		hitBox.center = new Vector3(0, 1, 0);
+		hitBox.size = new Vector3(2.5f, 2, 2.5f);
+		GameObject grindFX = fxPrefab("GrindFX"), crystalFX = fxPrefab("CrystalAscensionFX");
+		GameObject darknessFX = fxPrefab("DarknessAscensionFX"), lightningFX = fxPrefab("LightningAscensionFX");
+
+		// storm attacks, one a warrior
+		Typhoon typhoon = Prefab("Typhoon").AddComponent<Typhoon>();
+		typhoon.stormAttackType = StormAttack.StormAttackType.TYPHOON;
+		Child(typhoon.gameObject, "Model").AddComponent<MeshRenderer>();
+		FirewhirlController firewhirl = Prefab("Firewhirl").AddComponent<FirewhirlController>();
+		firewhirl.stormAttackType = StormAttack.StormAttackType.FIREWHIRL;
+		firewhirl.firewhirlGO = new Firewhirl[3];
+		for (int i = 0; i < firewhirl.firewhirlGO.Length; i++)
+		{
+			firewhirl.firewhirlGO[i] = Child(firewhirl.gameObject, "Fire" + (i + 1)).AddComponent<Firewhirl>();
+			firewhirl.firewhirlGO[i].gameObject.AddComponent<ParticleSystem>();
+		}
+		Cyclone cyclone = Prefab("Cyclone").AddComponent<Cyclone>();
+		cyclone.stormAttackType = StormAttack.StormAttackType.CYCLONE;
+		Child(cyclone.gameObject, "Model").AddComponent<MeshRenderer>();
+		StormAttack[] storms = { typhoon, firewhirl, cyclone };
+
 		inventory.listBeywarrior = new GameObject[warriors.Length];
 		inventory.listArmor = new GameObject[warriors.Length];
 		inventory.listSpinner = new GameObject[warriors.Length];
 		for (int i = 0; i < warriors.Length; i++)
 		{
-			inventory.listBeywarrior[i] = Prefab(warriors[i]);
-			inventory.listBeywarrior[i].AddComponent<ItemInfoWarrior>();
+			// the model: animated body with its skinned mesh, torso, weapon dummies and FX
+			GameObject warrior = inventory.listBeywarrior[i] = Prefab(warriors[i]);
+			ItemInfoWarrior info = warrior.AddComponent<ItemInfoWarrior>();
+			info.sModelRef = Child(warrior, "Model");
+			info.sModelRef.AddComponent<Animation>();
+			info.normalArmor = new Material(Shader.Find("Diffuse"));
+			info.normalArmor.name = warriors[i] + "Armor";
+			info.eboniteArmor = new Material(Shader.Find("Diffuse"));
+			info.eboniteArmor.name = warriors[i] + "EboniteArmor";
+			info.skinnedMeshWarrior = Child(info.sModelRef, "Mesh").AddComponent<SkinnedMeshRenderer>();
+			info.skinnedMeshWarrior.sharedMaterial = info.normalArmor;
+			GameObject torso = part(info.sModelRef, "Torso", new Vector3(0, 1.2f, 0));
+			info.torsoRef = torso.transform;
+			info.dummyLeftWeaponRef = part(torso, "DummyLeftWeapon", new Vector3(-0.5f, 0, 0));
+			info.dummyRightWeaponRef = part(torso, "DummyRightWeapon", new Vector3(0.5f, 0, 0));
+			info.dummyRight2WeaponRef = part(torso, "DummyRight2Weapon", new Vector3(0.5f, 0, 0.2f));
+			info.chargeIdleLeftFXRef = fx(info.dummyLeftWeaponRef, "ChargeIdleFX");
+			info.chargeCompletedLeftFXRef = fx(info.dummyLeftWeaponRef, "ChargeCompletedFX");
+			info.chargeIdleRightFXRef = fx(info.dummyRightWeaponRef, "ChargeIdleFX");
+			info.chargeCompletedRightFXRef = fx(info.dummyRightWeaponRef, "ChargeCompletedFX");
+			info.impactChargedAttackFXRef = part(warrior, "ImpactChargedAttackFX", new Vector3(0, 0, 1.5f));
+			info.impactChargedAttackFXRef.AddComponent<ParticleSystem>();
+			info.rangeBoxAnchorRef = part(warrior, "RangeBoxAnchor", new Vector3(0, 0, 1.2f));
+			info.spinnerTrailFXRef = fx(warrior, "SpinnerTrailFX");
+
+			// the armor's protection ascension, its element chosen in the upgrade menu
 			inventory.listArmor[i] = Prefab(warriors[i] + "Armor");
 			inventory.listArmor[i].AddComponent<ItemInfoArmor>().armorScript = inventory.listArmor[i].AddComponent<BaseArmor>();
+			inventory.listArmor[i].AddComponent<Ascension>().modifier = 0.5f;
+
 			inventory.listSpinner[i] = Prefab(warriors[i] + "Spinner");
-			inventory.listSpinner[i].AddComponent<ItemInfoSpinner>().spinnerScript = inventory.listSpinner[i].AddComponent<Spinner>();
+			Spinner spinner = inventory.listSpinner[i].AddComponent<Spinner>();
+			inventory.listSpinner[i].AddComponent<ItemInfoSpinner>().spinnerScript = spinner;
+			spinner.attackFX = fx(inventory.listSpinner[i], "AttackFX");
+			spinner.grindFXPrefab = grindFX;
+			spinner.stormAttack = storms[i];
 		}
+
+		// weapons: blades and daggers are held in both hands, the others are two-handed; each part has a trail
+		System.Func<GameObject, string, GameObject> blade = (parent, name) =>
+		{
+			GameObject go = Child(parent, name);
+			Child(go, "Trail").AddComponent<TrailRenderer>();
+			return go;
+		};
 		inventory.listWeapon = new GameObject[weapons.Length];
 		for (int i = 0; i < weapons.Length; i++)
 		{
-			inventory.listWeapon[i] = Prefab(weapons[i]);
-			BaseWeapon weapon = inventory.listWeapon[i].AddComponent<BaseWeapon>();
-			weapon.ascension = inventory.listWeapon[i].AddComponent<Ascension>();
-			inventory.listWeapon[i].AddComponent<ItemInfoWeapon>().weaponScript = weapon;
+			GameObject prefab = inventory.listWeapon[i] = Prefab(weapons[i]);
+			bool heavy = !weapons[i].EndsWith("Blades") && !weapons[i].EndsWith("Daggers");
+			BaseWeapon weapon;
+			if (heavy)
+			{
+				TwoHandedWeapon twoHanded = prefab.AddComponent<TwoHandedWeapon>();
+				twoHanded.weapon = blade(prefab, "Weapon");
+				twoHanded.dummyFX = Child(twoHanded.weapon, "FXDummy");
+				twoHanded.crystalAscensionFX = crystalFX;
+				twoHanded.darknessAscensionFX = darknessFX;
+				twoHanded.lightningAscensionFX = lightningFX;
+				weapon = twoHanded;
+			}
+			else
+			{
+				DualWieldWeapon dual = prefab.AddComponent<DualWieldWeapon>();
+				dual.rightWeapon = blade(prefab, "RightWeapon");
+				dual.rightDummy = Child(dual.rightWeapon, "FXDummy");
+				dual.leftWeapon = blade(prefab, "LeftWeapon");
+				dual.leftDummy = Child(dual.leftWeapon, "FXDummy");
+				dual.crystalAscensionFX = crystalFX;
+				dual.darknessAscensionFX = darknessFX;
+				dual.lightningAscensionFX = lightningFX;
+				weapon = dual;
+			}
+			weapon.isHeavy = heavy;
+			weapon.attackDatas = new AttackData[heavy ? 3 : 4];
+			for (int a = 0; a < weapon.attackDatas.Length; a++)
+			{
+				weapon.attackDatas[a] = prefab.AddComponent<AttackData>();
+				weapon.attackDatas[a].rangeBoxPrefab = rangeBox;
+			}
+			weapon.chargeData = prefab.AddComponent<ChargeAttackData>();
+			weapon.chargeData.rangeBoxPrefab = rangeBox;
+			weapon.chargeData.attackType = CharacterBase.AttackType.CHARGED_ATTACK;
+			weapon.ascension = prefab.AddComponent<Ascension>();
+			weapon.ascension.modifier = 1.5f;
+			prefab.AddComponent<ItemInfoWeapon>().weaponScript = weapon;
 		}
 		inventory.riftKey = Prefab("RiftKey").AddComponent<ItemInfoWeapon>();
 		((ItemInfoWeapon)inventory.riftKey).isRiftKey = true;

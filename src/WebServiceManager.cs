@@ -14,7 +14,7 @@ public class WebServiceManager : MonoBehaviour {
 	public void SendPostRequest(string method, WebServiceCallback callback, Hashtable fields, bool isRegistration = false) {
 		WWWForm form = new WWWForm();
 		foreach (DictionaryEntry field in fields) {
-			form.AddField((string)field.Key, field.Value is bool ? ((bool)field.Value ? "true" : "false") : field.Value.ToString());
+			form.AddField((string)field.Key, field.Value is bool ? ((bool)field.Value ? "true" : "false") : System.Convert.ToString(field.Value));
 		}
 		Debug.Log("WebService: " + method);
 		StartCoroutine(WaitForAnswer(new WWW(baseUrl + method, form), callback));

@@ -1,6 +1,6 @@
 // Stand-in for the ClockStone Audio Toolkit (AudioController, AudioObject, SingletonMonoBehaviour, ObjectPoolController):
 // no sound; a played sound prints one line ("[Audio] Play HeavyCombo1") and is an AudioObject on a new GameObject that
-// counts as playing until it is stopped (or destroyed). Category volumes are kept (default 1).
+// counts as playing until it is stopped (or destroyed). Category volumes are kept (default 1), a change printed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -75,6 +75,9 @@ public class AudioController : SingletonMonoBehaviour<AudioController> {
 	}
 
 	public static void SetCategoryVolume(string name, float volume) {
+		if (volume != GetCategoryVolume(name)) {
+			Debug.Log("[Audio] Volume " + name + " " + volume);
+		}
 		categoryVolumes[name] = volume;
 	}
 

@@ -20,7 +20,13 @@ namespace pumpkin.display {
 		public float width { get { return SIZE * scaleX; } set { scaleX = value / SIZE; } }
 		public float height { get { return SIZE * scaleY; } set { scaleY = value / SIZE; } }
 		public float alpha { get; set; } = 1;
-		public bool visible { get; set; } = true;
+		// Not visible either while its parent clip is on a frame it is not on (onFrames, from the art; null: every frame).
+		public bool visible {
+			get { return shown && (onFrames == null || !(parent is MovieClip) || onFrames.Contains(((MovieClip)parent).currentFrame)); }
+			set { shown = value; }
+		}
+		private bool shown = true;
+		internal HashSet<int> onFrames;
 		public Color colorTransform { get; set; } = new Color(1, 1, 1, 1);
 		// Set by UserInputHelper from the point of a press (fraction `at` of the width).
 		public float mouseX { get; internal set; }

@@ -1,6 +1,7 @@
 // Stand-in for the swf files that uniSWF loads: reads the placeholder art `Resources/<swf path>.txt` (one display
-// object per line, nesting by tabs: `[text ]<name> [<frameCount>] [<label>:<frame> ...] ["<initial text>"]`) and
-// builds a symbol's tree. Each file is parsed once.
+// object per line, nesting by tabs: `[text ]<name> [<frameCount>] [<label>:<frame> ...] [@<label>,...] ["<initial text>"]`)
+// and builds a symbol's tree. `@<label>,...`: the child is only on those frames of its parent's timeline (a label's frames
+// run to the next label); elsewhere it is not visible. Each file is parsed once.
 using System;
 using System.Collections.Generic;
 using pumpkin.text;
@@ -15,6 +16,7 @@ namespace pumpkin.display {
 			public List<string> labels = new List<string>();
 			public List<int> labelFrames = new List<int>();
 			public string text;
+			public string[] onLabels;
 			public List<Node> children = new List<Node>();
 		}
 
@@ -48,16 +50,32 @@ namespace pumpkin.display {
 			mc.name = node.name;
 			mc.setTimeline(node.frames, node.labels.ToArray(), node.labelFrames.ToArray());
 			foreach (Node child in node.children) {
+				DisplayObject o;
 				if (child.isText) {
 					TextField txt = new TextField();
 					txt.name = child.name;
 					txt.text = child.text;
-					mc.addChild(txt);
+					o = txt;
 				} else {
 					MovieClip childClip = new MovieClip();
 					Fill(childClip, child);
-					mc.addChild(childClip);
+					o = childClip;
 				}
+				if (child.onLabels != null) {
+					o.onFrames = new HashSet<int>();
+					foreach (string label in child.onLabels) {
+						int start = node.labelFrames[node.labels.IndexOf(label)], end = node.frames;
+						foreach (int f in node.labelFrames) {
+							if (f > start && f <= end) {
+								end = f - 1;
+							}
+						}
+						for (int f = start; f <= end; f++) {
+							o.onFrames.Add(f);
+						}
+					}
+				}
+				mc.addChild(o);
 			}
 		}
 
@@ -109,7 +127,9 @@ namespace pumpkin.display {
 			for (i++; i < tokens.Length; i++) {
 				int colon = tokens[i].LastIndexOf(':');
 				int n;
-				if (colon > 0 && int.TryParse(tokens[i].Substring(colon + 1), out n)) {
+				if (tokens[i].StartsWith("@")) {
+					node.onLabels = tokens[i].Substring(1).Split(',');
+				} else if (colon > 0 && int.TryParse(tokens[i].Substring(colon + 1), out n)) {
 					node.labels.Add(tokens[i].Substring(0, colon));
 					node.labelFrames.Add(n);
 					frameCount = Math.Max(frameCount, n);

@@ -1,7 +1,7 @@
 // Stand-in for uniSWF's pumpkin.ui.UserInputHelper: delivers the host's input (a player's finger and keys) to the
 // uniSWF stage. The host queues input with the static methods below; handleUserInput() (CrossPlatformMenu.Update,
-// every frame) delivers everything queued, in order.
-//   UserInputHelper.Click(string name, float at = 0.5f)  MOUSE_DOWN, MOUSE_UP, CLICK on the object
+// every frame) delivers what is queued, in order (a tap's MOUSE_UP comes a frame after its MOUSE_DOWN).
+//   UserInputHelper.Click(string name, float at = 0.5f)  MOUSE_DOWN, then next frame MOUSE_UP, CLICK on the object
 //   UserInputHelper.Press(string name, float at = 0.5f)  MOUSE_DOWN (finger held down)
 //   UserInputHelper.Release(string name)                 MOUSE_UP, then CLICK (finger lifted)
 //   UserInputHelper.Type(string name, string text)       FocusEvent.FOCUS_IN on the TextField, its text set to `text`
@@ -32,12 +32,18 @@ namespace pumpkin.ui {
 
 		public void handleUserInput() {
 			while (pending.Count > 0) {
-				pending.Dequeue()(stage);
+				Action<Stage> input = pending.Dequeue();
+				if (input == null) {
+					break;
+				}
+				input(stage);
 			}
 		}
 
 		public static void Click(string name, float at = 0.5f) {
-			pending.Enqueue(s => Mouse(s, name, at, MouseEvent.MOUSE_DOWN, MouseEvent.MOUSE_UP, MouseEvent.CLICK));
+			pending.Enqueue(s => Mouse(s, name, at, MouseEvent.MOUSE_DOWN));
+			pending.Enqueue(null);
+			pending.Enqueue(s => Mouse(s, name, at, MouseEvent.MOUSE_UP, MouseEvent.CLICK));
 		}
 
 		public static void Press(string name, float at = 0.5f) {
