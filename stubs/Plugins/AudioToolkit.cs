@@ -35,6 +35,11 @@ public class AudioController : SingletonMonoBehaviour<AudioController> {
 	private static Dictionary<string, float> categoryVolumes = new Dictionary<string, float>();
 	private static AudioObject music;
 
+	// the volumes belong to the scene's controller: a new one starts from the defaults
+	void Awake() {
+		categoryVolumes.Clear();
+	}
+
 	public static AudioObject Play(string audioID) {
 		return Play(audioID, null);
 	}
