@@ -111,6 +111,11 @@ public static class Program
 				continue;
 			}
 			string name = child.name ?? "";
+			if (name == "obj_health" || name == "obj_stormTokens")
+			{
+				PrintGauge((MovieClip)child, indent);
+				continue;
+			}
 			// a password's dots clip shows one dot a typed character (frame = length + 1)
 			if (name.StartsWith("mc_passwordDots") && child is MovieClip && ((MovieClip)child).currentFrame > 1) Console.WriteLine(indent + name + ": " + new string('\u2022', ((MovieClip)child).currentFrame - 1));
 			bool shown = name.StartsWith("view_") || name.StartsWith("prompt_") || name.StartsWith("btn_") || name.StartsWith("tgl_");
@@ -118,6 +123,25 @@ public static class Program
 			if (shown) Console.WriteLine(indent + name + (clip != null && clip.currentLabel != null ? " [" + clip.currentLabel + "]" : ""));
 			if (child is DisplayObjectContainer) Print((DisplayObjectContainer)child, shown ? indent + "  " : indent);
 		}
+	}
+
+	// The HUD's gauges: the health bar's fill and the storm tokens that are on.
+	static void PrintGauge(MovieClip gauge, string indent)
+	{
+		if (gauge.name == "obj_health")
+		{
+			Console.WriteLine(indent + "health: " + Mathf.RoundToInt(100 * gauge.getChildByName<MovieClip>("mc_life").scaleX / gauge.getChildByName<MovieClip>("mc_full").scaleX) + "%");
+			return;
+		}
+		int on = 0, shown = 0;
+		for (int i = 0; i < gauge.numChildren; i++)
+		{
+			MovieClip token = gauge.getChildAt<MovieClip>(i);
+			if (token == null || !token.visible) continue;
+			shown++;
+			if (token.currentLabel == "on") on++;
+		}
+		Console.WriteLine(indent + "storm tokens: " + on + "/" + shown);
 	}
 
 	// A typed password lies under the dots clip that shows its length, while that clip is visible.

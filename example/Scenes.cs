@@ -51,7 +51,14 @@ public static class Scenes
 
 		GameObject itemManager = Kept("ItemManager");
 		Catalog(itemManager.AddComponent<Inventory>());
-		itemManager.AddComponent<LootManager>().lootLevelData = new LootLevelData[0];
+		LootManager loot = itemManager.AddComponent<LootManager>();
+		loot.lootLevelData = new LootLevelData[5];
+		for (int i = 0; i < loot.lootLevelData.Length; i++)
+		{
+			loot.lootLevelData[i] = Child(itemManager, "LootLevel" + (i + 1)).AddComponent<LootLevelData>();
+			loot.lootLevelData[i].lootTable = new Loot[System.Enum.GetValues(typeof(Loot.Category)).Length];
+			for (int c = 0; c < loot.lootLevelData[i].lootTable.Length; c++) loot.lootLevelData[i].lootTable[c] = new Loot();
+		}
 		itemManager.AddComponent<InventoryWebservice>();
 		itemManager.AddComponent<ShrineManager>();
 

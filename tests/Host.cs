@@ -21,6 +21,16 @@ public static class Host
 		Frames(1.5f);
 	}
 
+	// Start screen → new game → yes, as a guest: Level_01 loads with the player equipped and the HUD shown.
+	public static void PlayAsGuest()
+	{
+		Boot();
+		Click("btn_newGame");
+		Click("btn_yes");
+		Frames(3f);
+		Assert.Equal("Level_01", Application.loadedLevelName);
+	}
+
 	public static void Frames(float seconds)
 	{
 		for (float t = 0; t < seconds; t += frameTime) Engine.Step(frameTime);
