@@ -64,6 +64,11 @@ public static class Level
 		onSpinner.center = new Vector3(0, 1.7f, 0);
 		onSpinner.radius = 1;
 		onSpinner.enabled = false;
+		// the probe at its feet that rail entrances and off-mesh areas know by name
+		GameObject railProbe = new GameObject("RailEntranceCollider");
+		railProbe.transform.parent = go.transform;
+		railProbe.transform.localPosition = new Vector3(0, 0.5f, 0);
+		railProbe.AddComponent<SphereCollider>().isTrigger = true;
 		player.speedOnFoot = 6;
 		player.transitionFX = new GameObject("TransitionFX").AddComponent<ParticleSystem>();
 		player.transitionFX.transform.parent = go.transform;

@@ -57,8 +57,21 @@ public static class Scenes
 		{
 			loot.lootLevelData[i] = Child(itemManager, "LootLevel" + (i + 1)).AddComponent<LootLevelData>();
 			loot.lootLevelData[i].lootTable = new Loot[System.Enum.GetValues(typeof(Loot.Category)).Length];
-			for (int c = 0; c < loot.lootLevelData[i].lootTable.Length; c++) loot.lootLevelData[i].lootTable[c] = new Loot();
+			for (int c = 0; c < loot.lootLevelData[i].lootTable.Length; c++)
+			{
+				// a spawn chance (none yet) for each kind of container, as the inspector sizes the array
+				Loot entry = loot.lootLevelData[i].lootTable[c] = new Loot();
+				entry.lootDataArray = new LootData[System.Enum.GetValues(typeof(LootContainer.Category)).Length];
+				for (int k = 0; k < entry.lootDataArray.Length; k++) entry.lootDataArray[k] = new LootData();
+			}
 		}
+		// the text that floats up from a pickup (a 2D Toolkit text and its shadow)
+		PickUpTextLoot floatingText = Prefab("PickUpTextLoot").AddComponent<PickUpTextLoot>();
+		floatingText.gameObject.AddComponent<tk2dTextMesh>();
+		floatingText.childTextMeshTk2d = Child(floatingText.gameObject, "Shadow").AddComponent<tk2dTextMesh>();
+		floatingText.speed = 1;
+		floatingText.lifeTime = 1.5f;
+		loot.prefabTextLoot = floatingText.gameObject;
 		itemManager.AddComponent<InventoryWebservice>();
 		itemManager.AddComponent<ShrineManager>();
 
@@ -150,6 +163,7 @@ public static class Scenes
 			Spinner spinner = inventory.listSpinner[i].AddComponent<Spinner>();
 			inventory.listSpinner[i].AddComponent<ItemInfoSpinner>().spinnerScript = spinner;
 			spinner.attackFX = fx(inventory.listSpinner[i], "AttackFX");
+			Child(inventory.listSpinner[i], "Model").AddComponent<MeshRenderer>();
 			spinner.grindFXPrefab = grindFX;
 			spinner.stormAttack = storms[i];
 		}

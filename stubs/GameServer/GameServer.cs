@@ -104,7 +104,7 @@ public static class GameServer
 			{
 				Handle(context);
 			}
-			catch (Exception e) when (e is HttpListenerException || e is IOException || e is ObjectDisposedException)
+			catch (Exception e)
 			{
 				Console.WriteLine("[gameserver] " + context.Request.Url.AbsolutePath + " -> not answered: " + e.Message);
 			}
@@ -397,11 +397,11 @@ public static class GameServer
 		return ascension;
 	}
 
+	// The client checks and takes the gold itself and ignores the gold answered; its own count comes with each shrine save,
+	// which may arrive after the purchase (the shrine menu does not wait for it): so a purchase is not refused here.
 	private static void Pay(Account a, int price)
 	{
-		if (a.gold < price)
-			throw new HamException("HAM042", "Not enough gold (" + a.gold + " for " + price + ")");
-		a.gold -= price;
+		a.gold = Math.Max(0, a.gold - price);
 	}
 
 	private static string NewRiftKey()

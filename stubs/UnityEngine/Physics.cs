@@ -1,8 +1,8 @@
 // Stand-in for Unity's engine (Unity 4): simple physics. Colliders (box, sphere, capsule) in world space with scale;
 // each frame rigidbodies move by their velocity, then the overlapping pairs that involve a rigidbody are found and
 // OnTriggerEnter/OnTriggerExit (one is a trigger) or OnCollisionEnter (neither is) are sent to both objects.
-// No collision response and no gravity (there is no level geometry to land on). Raycast and OverlapSphere test the
-// colliders (triggers included, as in Unity 4).
+// No collision response and no gravity, but a body touching a static collider (the ground) slows by friction.
+// Raycast and OverlapSphere test the colliders (triggers included, as in Unity 4).
 using System;
 using System.Collections.Generic;
 
@@ -159,6 +159,7 @@ namespace UnityEngine
 			for (int i = 0; i < cols.Count; i++) { shapes[i] = cols[i].GetShape(); bodies[i] = cols[i].attachedRigidbody; }
 			var now = new HashSet<long>();
 			var entered = new List<Collider[]>();
+			var resting = new HashSet<Rigidbody>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
 				{
@@ -167,6 +168,7 @@ namespace UnityEngine
 					Collider a = cols[i].id < cols[j].id ? cols[i] : cols[j], b = a == cols[i] ? cols[j] : cols[i];
 					long key = ((long)a.id << 32) | (uint)b.id;
 					now.Add(key);
+					if (!a.isTrigger && !b.isTrigger && (bodies[i] == null) != (bodies[j] == null)) resting.Add(bodies[i] ?? bodies[j]);
 					if (!contacts.Contains(key)) { pairs[key] = new Collider[] { a, b }; entered.Add(pairs[key]); }
 				}
 			var exited = new List<Collider[]>();
@@ -180,6 +182,13 @@ namespace UnityEngine
 				}
 			contacts.Clear();
 			contacts.UnionWith(now);
+			// Unity's default material: friction 0.6 under gravity 9.81
+			foreach (Rigidbody r in resting)
+			{
+				Vector3 flat = new Vector3(r.velocity.x, 0, r.velocity.z);
+				float speed = flat.magnitude;
+				if (r.useGravity && speed > 0) r.velocity -= flat * (Math.Min(speed, 0.6f * 9.81f * dt) / speed);
+			}
 			foreach (Collider[] p in entered)
 			{
 				bool trigger = p[0].isTrigger || p[1].isTrigger;
