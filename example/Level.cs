@@ -85,6 +85,14 @@ public static class Level
 			slot.radius = 0.5f;
 		}
 
+		// the player's attack zone, where chasing enemies stop to strike
+		GameObject zone = new GameObject("ZoneAttack");
+		zone.tag = "ZoneAttack";
+		zone.transform.parent = go.transform;
+		SphereCollider sphere = zone.AddComponent<SphereCollider>();
+		sphere.isTrigger = true;
+		sphere.radius = 2;
+
 		if (hits == null || !hits[0].normalHit)
 			hits = new HitData[] { Hit("Small", 5), Hit("Big", 10), Hit("Critical", 10) };
 		player.smallHit = hits[0];

@@ -174,14 +174,6 @@ public class LevelTests
 		SpawnPoint point = null;
 		Engine.Build(() =>
 		{
-			// the player's attack zone, where chasers stop to strike
-			GameObject zone = new GameObject("ZoneAttack");
-			zone.tag = "ZoneAttack";
-			zone.transform.parent = Singletons.player.transform;
-			zone.transform.localPosition = Vector3.zero;
-			SphereCollider sphere = zone.AddComponent<SphereCollider>();
-			sphere.isTrigger = true;
-			sphere.radius = 2;
 			point = new GameObject("BossSpawn").AddComponent<SpawnPoint>();
 			point.transform.position = new Vector3(0, 0, -14);
 			point.enemyPrefabs = new GameObject[] { BossPrefab() };
