@@ -15,13 +15,6 @@ public class CombatTests
 		return go;
 	}
 
-	static GameObject FX(string name)
-	{
-		GameObject go = Engine.Prefab(new GameObject(name));
-		go.AddComponent<ParticleSystem>();
-		return go;
-	}
-
 	// The little spinner enemy as its prefab is made: body, spinner model, weapon, armor, head FX, explosion, AI and aggro
 	static GameObject SmallSpinnerPrefab()
 	{
@@ -44,7 +37,7 @@ public class CombatTests
 		enemy.animationController = go.AddComponent<LittleSpinnerAnimation>();
 		enemy.headPosition = Part(enemy.model, "Head", new Vector3(0, 1.5f, 0)).transform;
 		enemy.headFX = new AscencionFX();
-		enemy.headFX.normalFX = FX("HeadFX");
+		enemy.headFX.normalFX = Host.FxPrefab("HeadFX");
 		enemy.weapon = Part(go, "Weapon", Vector3.zero).AddComponent<LittleSpinnerEnemy>();
 		enemy.weapon.gameObject.AddComponent<Ascension>();
 		enemy.armor = go.AddComponent<BaseArmor>();

@@ -25,10 +25,24 @@ public static class Host
 	public static void PlayAsGuest()
 	{
 		Boot();
+		NewGame();
+		Assert.Equal("Level_01", Application.loadedLevelName);
+	}
+
+	// New game → yes on the start screen, then the level's loading time.
+	public static void NewGame()
+	{
 		Click("btn_newGame");
 		Click("btn_yes");
 		Frames(3f);
-		Assert.Equal("Level_01", Application.loadedLevelName);
+	}
+
+	// A particle effect prefab, as the scripts' FX fields hold them.
+	public static GameObject FxPrefab(string name)
+	{
+		GameObject go = Engine.Prefab(new GameObject(name));
+		go.AddComponent<ParticleSystem>();
+		return go;
 	}
 
 	public static void Frames(float seconds)

@@ -89,9 +89,7 @@ public class LevelTests
 		Assert.Null(GameObject.Find("Player"));
 		Assert.Null(Host.Find("view_Hud"));
 		Assert.Equal("startGame", Label("view_StartScreen"));
-		Host.Click("btn_newGame");
-		Host.Click("btn_yes");
-		Host.Frames(3f);
+		Host.NewGame();
 		Assert.Equal("Level_01", Application.loadedLevelName);
 		Assert.NotNull(Host.Find("view_Hud"));
 	}
@@ -134,13 +132,6 @@ public class LevelTests
 		Assert.NotNull(Host.Find("view_Hud.btn_pause"));
 	}
 
-	static GameObject Fx(string name)
-	{
-		GameObject go = Engine.Prefab(new GameObject(name));
-		go.AddComponent<ParticleSystem>();
-		return go;
-	}
-
 	// The boss prefab as the level's designers set it up: a Player-like body chasing through SimplePath, two phases.
 	static GameObject BossPrefab()
 	{
@@ -159,8 +150,8 @@ public class LevelTests
 		boss.transitionFX = new GameObject("TransitionFX").AddComponent<ParticleSystem>();
 		boss.transitionFX.transform.parent = go.transform;
 		boss.smallHit = boss.bigHit = boss.criticalHit = Singletons.player.smallHit;
-		boss.deathFX = Fx("BossDeathFX");
-		boss.burstFX = Fx("BossBurstFX");
+		boss.deathFX = Host.FxPrefab("BossDeathFX");
+		boss.burstFX = Host.FxPrefab("BossBurstFX");
 		boss.bossInfo = new BossInfo[] { new BossInfo(), new BossInfo() };
 		boss.bossInfo[0].attackFrequence = boss.bossInfo[1].attackFrequence = 1;
 		boss.bossInfo[1].healthRemaining = 50;
@@ -209,9 +200,7 @@ public class LevelTests
 		Application.LoadLevel("SceneLoader");
 		Host.Frames(1.5f);
 
-		Host.Click("btn_newGame");
-		Host.Click("btn_yes");
-		Host.Frames(3f);
+		Host.NewGame();
 		Assert.Equal("Level_03", Application.loadedLevelName);
 		Assert.True(Singletons.levelManager.levelExplored[2]);
 		Assert.NotNull(Host.Find("view_Hud.btn_pause"));
