@@ -18,6 +18,8 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
+		// a level name as argument: the developer start, as ticking GameRoot's CheatActivated and sceneToPlay would
+		if (args.Length > 0) Scenes.developerScene = (LevelManager.Scene)Enum.Parse(typeof(LevelManager.Scene), args[0]);
 		Application.sceneBuilder = Scenes.Build;
 		Application.LoadLevel("SceneLoader");
 		Run(1f);

@@ -6,6 +6,8 @@ public static class Scenes
 {
 	public static readonly string[] warriors = { "Pegasus", "LDrago", "Leone" };
 	public static readonly string[] weapons = { "PegasusBlades", "LDragoHammer", "LeoneStaff", "StormAxe", "WindDaggers", "FlameStaff", "ThunderBlades" };
+	// GameRoot's inspector fields for the developer start (CheatActivated, sceneToPlay), when set
+	public static LevelManager.Scene? developerScene;
 
 	// Application.sceneBuilder: SceneLoader is the boot scene, the others are levels.
 	public static void Build(string level)
@@ -47,6 +49,11 @@ public static class Scenes
 		gameRoot.QuitGamePrefab = Prefab("QuitGame");
 		gameRoot.QuitGamePrefab.AddComponent<QuitGame>();
 		gameRoot.PlopsPrefab = new GameObject[0];
+		if (developerScene != null)
+		{
+			gameRoot.CheatActivated = true;
+			gameRoot.sceneToPlay = developerScene.Value;
+		}
 		root.AddComponent<ScreenScaleManager>().WorldCamera = camera.GetComponent<Camera>();
 
 		GameObject itemManager = Kept("ItemManager");

@@ -189,6 +189,7 @@ public class BeywarriorBoss : Player
 
 	protected override void Die(bool fallDeath=false)
 	{
+		isDead = true;
 		ChangeMaterialToNormalColor();
 		GameObject deathFXObject = (GameObject)Instantiate( deathFX );
 		deathFXObject.transform.parent = transform;

@@ -144,8 +144,9 @@ public class LevelManager : MonoBehaviour
 			if(loadShrineSpawn)
 			{
 				loadShrineSpawn = false;
-				string tempLastCheckpoint = Singletons.userManager.saveGame.lastCheckPoint.Split(new char[]{'-'})[1];
-				SpawnPoint = "Shrine" + tempLastCheckpoint;
+				string[] tempLastCheckpoint = Singletons.userManager.saveGame.lastCheckPoint.Split(new char[]{'-'});
+				if(tempLastCheckpoint.Length > 1)
+					SpawnPoint = "Shrine" + tempLastCheckpoint[1];
 			}
 			
 			//Faire spawn le player aux bonnes places si certaines conditions sont remplies...
@@ -161,6 +162,10 @@ public class LevelManager : MonoBehaviour
 			}
 			
 			Singletons.gameManager.CurrentCheckPoint = Singletons.player.transform.position;
+			
+			numberCheckPoint = 0;
+			while(GameObject.Find("CheckPoint" + (numberCheckPoint + 1)) != null)
+				numberCheckPoint++;
 			
 			if(Singletons.input != null)
 				Singletons.input.moveInput.ActivateControle(false);

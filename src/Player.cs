@@ -993,7 +993,7 @@ public class Player : CharacterBase
 			}
 			else if (other.tag == "Destructible")
 			{
-				other.GetComponent<LootContainer>().Hit(AttackType.STORM_ATTACK, weapon);
+				other.GetComponent<GPIBase>().Hit(AttackType.STORM_ATTACK, weapon);
 			}
 		}
 		else if (onSpinner && other.tag == "Switch" && !isOnSwitch)

@@ -489,8 +489,8 @@ public class UserManager : MonoBehaviour
 		Singletons.webService.SendPostRequest("updateConfig", new WebServiceCallback(OnUpdateptions), 
 		                                      new Hashtable { 
 			{ "sessionId", sessionId},
-			{ "musicVolume", (int)(AudioController.GetCategoryVolume("Music") * 100) },
-			{ "fxVolume", (int)(AudioController.GetCategoryVolume("SFX") * 100) }
+			{ "musicVolume", Mathf.RoundToInt(AudioController.GetCategoryVolume("Music") * 100) },
+			{ "fxVolume", Mathf.RoundToInt(AudioController.GetCategoryVolume("SFX") * 100) }
 		});
 	}
 	

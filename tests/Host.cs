@@ -15,6 +15,7 @@ public static class Host
 	public static void Boot()
 	{
 		Engine.Reset();
+		Application.systemLanguage = SystemLanguage.English; // the tests read the English texts
 		PlayerPrefs.filePath = System.IO.Path.GetTempFileName();
 		Application.sceneBuilder = Scenes.Build;
 		Application.LoadLevel("SceneLoader");

@@ -159,7 +159,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void BossSpawnsNearThePlayerFightsChangesPhaseAndDiesUnderThePlayersBlows()
+	public void BossSpawnsNearThePlayerFightsChangesPhaseAndDiesOnceUnderThePlayersBlows()
 	{
 		Host.PlayAsGuest();
 		SpawnPoint point = null;
@@ -179,6 +179,8 @@ public class LevelTests
 		for (int i = 0; i < 20 && boss.currentHealth > 0; i++) Host.Click("btn_attack");
 		Assert.True(boss.currentHealth <= 0);
 		Assert.NotNull(GameObject.Find("TargetBoss"));
+		// one more blow on the dying boss: its spawn point counts the death once
+		Host.Click("btn_attack");
 		Assert.Equal(0, (int)typeof(SpawnPoint).GetField("aliveCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(point));
 		Host.Frames(6.5f);
 		Assert.True(boss == null);
@@ -187,18 +189,16 @@ public class LevelTests
 	[Fact]
 	public void DevelopersBootSceneWithTheCheatOnPlaysItsSceneFromTheStartScreen()
 	{
-		Engine.Reset();
-		PlayerPrefs.filePath = System.IO.Path.GetTempFileName();
-		Application.sceneBuilder = level =>
+		// as `dotnet run --project example -- Level_03` starts it
+		Scenes.developerScene = LevelManager.Scene.Level_03;
+		try
 		{
-			Scenes.Build(level);
-			if (level != "SceneLoader") return;
-			GameRoot root = GameObject.Find("Root").GetComponent<GameRoot>();
-			root.CheatActivated = true;
-			root.sceneToPlay = LevelManager.Scene.Level_03;
-		};
-		Application.LoadLevel("SceneLoader");
-		Host.Frames(1.5f);
+			Host.Boot();
+		}
+		finally
+		{
+			Scenes.developerScene = null;
+		}
 
 		Host.NewGame();
 		Assert.Equal("Level_03", Application.loadedLevelName);

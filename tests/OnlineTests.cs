@@ -137,15 +137,16 @@ public class OnlineTests
 		Host.Click("btn_next");
 		Assert.Equal(Localization.Localize("Register", "passwordNotMatchErrorMessage"), PopupText());
 		Assert.Equal(1, ((MovieClip)Host.Find("prompt_Register")).currentFrame);
+		Assert.Null(Host.Find("prompt_Register.btn_register"));
 
 		Type("mc_inputPasswordConfirmation.txt_label", "secret99");
+		string username = Text("mc_usernamePart1.txt_label") + Text("mc_usernamePart2.txt_label") + digits;
 		Host.Click("btn_next");
 		Host.Until(() => ((MovieClip)Host.Find("prompt_Register")).currentFrame == 2, "the second page");
 		Pick("mc_inputSecretQuestion1", 0);
 		Pick("mc_inputSecretQuestion2", 0);
 		Type("mc_inputAnswer1.txt_label", "Rex");
 		Type("mc_inputAnswer2.txt_label", "blue");
-		string username = Text("mc_usernamePart1.txt_label") + Text("mc_usernamePart2.txt_label") + digits;
 		Host.Click("prompt_Register.btn_register");
 		Host.Until(() => StartLabel() == "continue", "the registration");
 

@@ -308,11 +308,14 @@ public class ShrineTests
 		Assert.NotNull(Host.Find("view_StartScreen"));
 	}
 
-	[Fact]
-	public void RiftKeyOpensTheBonusLevelWhoseCharacterPickupUnlocksAWarrior()
+	// back in Level_01 at the last shrine used, or at the level's start when no shrine has been used
+	[Theory]
+	[InlineData("1-1")]
+	[InlineData("")]
+	public void RiftKeyOpensTheBonusLevelWhoseCharacterPickupUnlocksAWarrior(string lastCheckPoint)
 	{
 		string username = OnlineServer.NewAccount("secret99", out session);
-		OnlineServer.Post("shrineUpdate", "sessionId", session, "data", "{\"gold\":10000,\"lastCheckPoint\":\"1-1\"}");
+		OnlineServer.Post("shrineUpdate", "sessionId", session, "data", "{\"gold\":10000,\"lastCheckPoint\":\"" + lastCheckPoint + "\"}");
 		string key = JsonDocument.Parse(OnlineServer.Post("purchaseRiftKey", "sessionId", session)).RootElement.GetProperty("riftKey").GetString();
 		Restart(username);
 		Engine.Build(() =>
@@ -346,6 +349,7 @@ public class ShrineTests
 		Host.Click("mc_background");
 		Host.Frames(1.5f);
 		Assert.Equal("Level_01", Application.loadedLevelName);
+		Assert.True(AudioController.IsPlaying("Level1"));
 		Assert.Equal(GameObject.Find("Shrine1").transform.position, Singletons.player.transform.position);
 	}
 }

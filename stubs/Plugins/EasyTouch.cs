@@ -13,8 +13,8 @@ public class EasyTouch : MonoBehaviour {
 }
 
 public class EasyJoystick : MonoBehaviour {
-	public enum DynamicArea { FullScreen, Left, Right, Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight }
-	public enum InteractionType { Direct, Include, EventNotification, DirectAndEvent }
+	public enum DynamicArea { Left }
+	public enum InteractionType { EventNotification }
 
 	public delegate void JoystickMoveHandler(MovingJoystick move);
 	public static event JoystickMoveHandler On_JoystickMove;

@@ -1,4 +1,4 @@
-// Stand-in for SimplePath (Alex Kring), in the game team's modified copy: no path planning, an agent steers straight
+// Stand-in for SimplePath, in the game team's modified copy: no path planning, an agent steers straight
 // at its target. SteeringAgentComponent moves its object toward the target that Interaction_Chase (the chased object,
 // every frame) or Interaction_Wander (random points around its start) give it; PathAgentComponent cancels it;
 // PathManagerComponent's terrain is a box (m_size on x/z, from its object's position).

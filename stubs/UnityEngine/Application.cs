@@ -1,8 +1,10 @@
 // Stand-in for Unity's engine (Unity 4): Application (level loading through the host's scene builder, OpenURL and
 // ExternalCall printed), Resources over the Resources folder beside the program, PlayerPrefs kept in a text file,
-// Screen, and AndroidJavaClass calls printed.
+// Screen, and AndroidJavaClass calls printed. systemLanguage is the machine's language (the process's UI culture, so
+// LANG=fr_FR.UTF-8 gives French), English when it is not one of SystemLanguage's.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -27,7 +29,14 @@ namespace UnityEngine
 
 		static Application() { Reset(); }
 
-		internal static void Reset() { pendingLevel = null; sceneBuilder = null; loadedLevelName = ""; systemLanguage = SystemLanguage.English; }
+		internal static void Reset() { pendingLevel = null; sceneBuilder = null; loadedLevelName = ""; systemLanguage = MachineLanguage(); }
+
+		static SystemLanguage MachineLanguage()
+		{
+			CultureInfo culture = CultureInfo.CurrentUICulture;
+			SystemLanguage language;
+			return Enum.TryParse((culture.IsNeutralCulture ? culture : culture.Parent).EnglishName, out language) ? language : SystemLanguage.English;
+		}
 
 		// done at the end of the frame
 		public static void LoadLevel(string name) { pendingLevel = name; }
