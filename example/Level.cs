@@ -23,12 +23,13 @@ public static class Level
 		spawnManager.transform.position = new Vector3(-250, 0, -250);
 		spawnManager.AddComponent<SpawnManager>().pathManager = spawnManager.AddComponent<PathManagerComponent>();
 
-		// where LevelManager puts the player back at the last shrine used ("Shrine" + index)
+		// where LevelManager puts the player back at the last shrine used ("Shrine" + index), and the checkpoints that its
+		// developer keys 1 and 2 move the player through ("CheckPoint" + index)
 		for (int i = 1; i <= 3; i++)
+		{
 			Point(null, "Shrine" + i, new Vector3(0, 0, 30 * (i - 1)));
-		// the checkpoints that LevelManager's developer keys 1 and 2 move the player through ("CheckPoint" + index)
-		for (int i = 1; i <= 3; i++)
 			Point(null, "CheckPoint" + i, new Vector3(20, 0, 30 * (i - 1))).AddComponent<CheckPoint>();
+		}
 
 		if (level == "Level_Bonus")
 		{
