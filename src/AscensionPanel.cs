@@ -90,6 +90,11 @@ public class AscensionPanel : BUFAsset
 		{
 			btn_darknessApply.setNormal();
 			btn_darknessApply.display.addEventListener(MouseEvent.CLICK, OnDarknessClick);
+			display.getChildByName<pumpkin.display.MovieClip>("mc_darknessIcon").visible = true;
+			display.getChildByName<pumpkin.display.MovieClip>("mc_darknessYen").visible = true;
+			mc_darknessLabel.visible = true;
+			mc_darknessMiniLabel.visible = true;
+			btn_darknessApply.display.visible = true;
 			display.getChildByName<pumpkin.display.MovieClip>("mc_darknessBG").gotoAndStop(1);
 			if(isArmor)
 			{
@@ -116,6 +121,11 @@ public class AscensionPanel : BUFAsset
 		{
 			btn_lightApply.setNormal();
 			btn_lightApply.display.addEventListener(MouseEvent.CLICK, OnLightClick);
+			display.getChildByName<pumpkin.display.MovieClip>("mc_lightIcon").visible = true;
+			display.getChildByName<pumpkin.display.MovieClip>("mc_lightYen").visible = true;
+			mc_lightLabel.visible = true;
+			mc_lightMiniLabel.visible = true;
+			btn_lightApply.display.visible = true;
 			display.getChildByName<pumpkin.display.MovieClip>("mc_lightBG").gotoAndStop(1);
 			if(isArmor)
 			{
@@ -142,6 +152,11 @@ public class AscensionPanel : BUFAsset
 		{
 			btn_crystalApply.setNormal();
 			btn_crystalApply.display.addEventListener(MouseEvent.CLICK, OnCrystalClick);
+			display.getChildByName<pumpkin.display.MovieClip>("mc_crystalIcon").visible = true;
+			display.getChildByName<pumpkin.display.MovieClip>("mc_crystalYen").visible = true;
+			mc_crystalLabel.visible = true;
+			mc_crystalMiniLabel.visible = true;
+			btn_crystalApply.display.visible = true;
 			display.getChildByName<pumpkin.display.MovieClip>("mc_crystalBG").gotoAndStop(1);
 			if(isArmor)
 			{

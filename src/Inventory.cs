@@ -151,6 +151,8 @@ public class Inventory : MonoBehaviour
 			weaponUpgrade.cost = staticData.weaponUpgrades[i].price;
 			weaponUpgrade.componentId = staticData.weaponUpgrades[i].componentId;
 			
+			// swapped into the data's order, so that no entry is overwritten
+			listWeaponUpgrade[System.Array.IndexOf(listWeaponUpgrade, weaponUpgrade)] = listWeaponUpgrade[i];
 			listWeaponUpgrade[i] = weaponUpgrade;
 		}
 		
@@ -182,6 +184,9 @@ public class Inventory : MonoBehaviour
 					listArmorInfo[i].indexInArray = i;
 					listArmorInfo[i].isUnlocked = false;
 					listBeywarriorInfo[i] = beywarrior;
+					// a warrior starts with the weapon and spinner unlocked with it
+					currentWeaponIndex[i] = i;
+					currentSpinnerIndex[i] = i;
 				}
 				else
 				{
@@ -542,7 +547,7 @@ public class Inventory : MonoBehaviour
 	{
 		for (int i = 0; i < Singletons.userManager.saveGame.beyWarriorConfigs.Length; i++)
 		{
-			if (Singletons.userManager.saveGame.equippedBeyWarriorConfigId == Singletons.userManager.saveGame.beyWarriorConfigs[i].beyWarriorConfigId)
+			if (configID == Singletons.userManager.saveGame.beyWarriorConfigs[i].beyWarriorConfigId)
 			{
 				return i;
 			}
@@ -586,7 +591,7 @@ public class Inventory : MonoBehaviour
     {
         foreach (ItemInfoArmor _armor in listArmorInfo)
         {
-            if (_armor.componentId == componentId)
+            if (_armor != null && _armor.componentId == componentId)
             {
                 return _armor.indexInArray;
             }
@@ -729,7 +734,7 @@ public class Inventory : MonoBehaviour
 		currentBeywarriorIndex = _beywarriorIndex;
 		EquipBeywarrior(currentBeywarriorIndex);
 		EquipWeapon(currentWeaponIndex[currentBeywarriorIndex]);
-		EquipSpinner(currentBeywarriorIndex);
+		EquipSpinner(currentSpinnerIndex[currentBeywarriorIndex]);
 	}
 	
     public int GetLockedArmor()
@@ -737,7 +742,7 @@ public class Inventory : MonoBehaviour
         List<ItemInfo> items = new List<ItemInfo>();
         for (int i = 0; i < listArmorInfo.Length; i++)
         {
-            if (!listArmorInfo[i].isUnlocked)
+            if (listArmorInfo[i] != null && !listArmorInfo[i].isUnlocked)
             {
                 items.Add(listArmorInfo[i]);
             }

@@ -62,7 +62,7 @@ public class ShrineMobileDisplay : BUFContainer
         ((TextField)GetTXT("btn_upgrade.mc_label.txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "btn_upgrade");
         ((TextField)GetTXT("btn_warrior.mc_label.txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "btn_warrior");
 
-        ((TextField)((MovieClip)((MovieClip)((MovieClip)this.getChildByName<MovieClip>("btn_upgradeTutorial")).getChildByName<MovieClip>("mc_button")).getChildByName<MovieClip>("mc_label")).getChildByName<TextField>("txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "btn_continue");
+        ((TextField)((MovieClip)((MovieClip)((MovieClip)this.getChildByName<MovieClip>("btn_upgradeTutorial")).getChildByName<MovieClip>("mc_button")).getChildByName<MovieClip>("mc_label")).getChildByName<TextField>("txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "btn_upgrade");
 
         ((TextField)GetTXT("btn_continue.mc_label.txt_label")).colorTransform = new UnityEngine.Color(0, 0, 0);
     }

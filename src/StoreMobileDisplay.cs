@@ -114,6 +114,7 @@ public class StoreMobileDisplay : BUFContainer
 				if(((ItemInfoWeapon)listWeapon[currentWeapon]).isRiftKey)
 				{
 					Singletons.inventoryWebService.PurchaseRiftKey(OnPurchaseRiftKey);
+					btn_buy.display.addEventListener(MouseEvent.CLICK, BuyItem);
 				}
 				else
 				{
@@ -127,6 +128,7 @@ public class StoreMobileDisplay : BUFContainer
 		if(!isSucceed)
 		{
 			Singletons.menu.ShowCancelPopup(Localization.Localize(LOCALIZATION_SECTION, "notEnoughMoneyPopupTitle"), Localization.Localize(LOCALIZATION_SECTION, "notEnoughMoneyPopupContent"));	
+			btn_buy.display.addEventListener(MouseEvent.CLICK, BuyItem);
 		}
 
 	}

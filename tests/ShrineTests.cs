@@ -243,7 +243,37 @@ public class ShrineTests
 		Assert.Equal("LDrago", Singletons.inventory.GetCurrentBeyWarrior().name);
 		Assert.StartsWith("LDrago", Singletons.player.model.name);
 		Assert.Equal("LDragoSpinner", Singletons.inventory.GetCurrentSpinner().name);
+		Assert.StartsWith("LDragoHammer", Singletons.player.weapon.name);
 		Host.Until(() => Save().GetProperty("equippedBeyWarriorConfigId").GetInt32() == Int(Config("beyWarriorConfigs", "beyWarriorId", 2), "beyWarriorConfigId"), "the warrior on the server");
+	}
+
+	// At a new shrine in front of the player, the warrior view: the arrow, then start.
+	static void ChangeWarrior(int shrine, string arrow)
+	{
+		UseShrine(shrine);
+		Host.Click("btn_warrior");
+		Host.Click(arrow);
+		Host.Click("btn_startGame");
+	}
+
+	[Fact]
+	public void ChangingBackToAWarriorEquipsTheSpinnerItHad()
+	{
+		Play(0, ",\"inventory\":[{\"componentId\":2,\"levelUnlocked\":1}]");
+		ChangeWarrior(1, "btn_rightArrow");
+		// the spinner pickup (Pegasus's spinner) at L-Drago's feet
+		Engine.Build(() =>
+		{
+			GameObject go = new GameObject("SpinnerPickup");
+			go.transform.position = Singletons.player.transform.position;
+			go.AddComponent<SphereCollider>().isTrigger = true;
+			go.AddComponent<SpinnerPickup>();
+		});
+		Host.Frames(0.5f);
+		ChangeWarrior(2, "btn_leftArrow");
+		ChangeWarrior(3, "btn_rightArrow");
+		Assert.Equal("LDrago", Singletons.inventory.GetCurrentBeyWarrior().name);
+		Assert.StartsWith("PegasusSpinner", Singletons.player.spinner.name);
 	}
 
 	[Fact]
