@@ -308,7 +308,10 @@ public class BaseWeapon : MonoBehaviour
 		rangeBoxComponent.PlayerHitHandler += OnPlayerHit;
 
 		OnBlockMovementHandler(false);
-		chargedImpactFX.Play();
+		if (chargedImpactFX != null)
+		{
+			chargedImpactFX.Play();
+		}
 
 		if(isHeavy){
 			AudioController.Play("ChargeAttackHeavyImpact");

@@ -330,7 +330,7 @@ public class BeywarriorBoss : Player
 	
 					if(onSpinner)
 					{
-						timerSpinner += Time.deltaTime;
+						timerSpinner += coolDown;
 	
 						if(timeOnSpinner <= timerSpinner)
 						{

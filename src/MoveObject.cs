@@ -36,7 +36,7 @@ public class MoveObject : MonoBehaviour
 		defaultMaxPos = maxPosition = minPosition + (reverseSide ? -distance : distance);
 		if(addRandomDistance)
 		{
-			randomNumber = Random.Range(minRandomDistance, maxRandomDistance);
+			randomNumber = Random.Range(minRandomDistance, maxRandomDistance) * (reverseSide ? -1 : 1);
 		}
 		maxPosition = defaultMaxPos + randomNumber;
 		minPosition = defaultMinPos - randomNumber;		
@@ -69,13 +69,13 @@ public class MoveObject : MonoBehaviour
 	private void MoveUp()
 	{
 		pos.y += (Time.deltaTime*speed);
-		pos.y = reverseSide ? Mathf.Clamp(pos.y+randomNumber, maxPosition, minPosition) : Mathf.Clamp(pos.y+randomNumber, minPosition, maxPosition);
+		pos.y = reverseSide ? Mathf.Clamp(pos.y, maxPosition, minPosition) : Mathf.Clamp(pos.y, minPosition, maxPosition);
 		
 		if(pos.y == (reverseSide ? minPosition : maxPosition)){
 			goingUp = false;
 			if(addRandomDistance)
 			{
-				randomNumber = Random.Range(minRandomDistance, maxRandomDistance);
+				randomNumber = Random.Range(minRandomDistance, maxRandomDistance) * (reverseSide ? -1 : 1);
 				minPosition = defaultMinPos - randomNumber;
 				maxPosition = defaultMaxPos + randomNumber;
 			}
@@ -90,13 +90,13 @@ public class MoveObject : MonoBehaviour
 	private void MoveDown()
 	{
 		pos.y -= (Time.deltaTime*speed);
-		pos.y = reverseSide ? Mathf.Clamp(pos.y-randomNumber, maxPosition, minPosition) : Mathf.Clamp(pos.y-randomNumber, minPosition, maxPosition);
+		pos.y = reverseSide ? Mathf.Clamp(pos.y, maxPosition, minPosition) : Mathf.Clamp(pos.y, minPosition, maxPosition);
 		
 		if(pos.y == (reverseSide ? maxPosition : minPosition)){
 			goingUp = true;
 			if(addRandomDistance)
 			{
-				randomNumber = Random.Range(minRandomDistance, maxRandomDistance);
+				randomNumber = Random.Range(minRandomDistance, maxRandomDistance) * (reverseSide ? -1 : 1);
 				minPosition = defaultMinPos - randomNumber;
 				maxPosition = defaultMaxPos + randomNumber;
 			}
@@ -111,13 +111,13 @@ public class MoveObject : MonoBehaviour
 	private void MoveLeft()
 	{
 		pos.x += (Time.deltaTime*speed);
-		pos.x = reverseSide ? Mathf.Clamp(pos.x+randomNumber, maxPosition, minPosition) : Mathf.Clamp(pos.x+randomNumber, minPosition, maxPosition);
+		pos.x = reverseSide ? Mathf.Clamp(pos.x, maxPosition, minPosition) : Mathf.Clamp(pos.x, minPosition, maxPosition);
 		
 		if(pos.x == (reverseSide ? minPosition : maxPosition)){
 			goingUp = false;
 			if(addRandomDistance)
 			{
-				randomNumber = Random.Range(minRandomDistance, maxRandomDistance);
+				randomNumber = Random.Range(minRandomDistance, maxRandomDistance) * (reverseSide ? -1 : 1);
 				minPosition = defaultMinPos - randomNumber;
 				maxPosition = defaultMaxPos + randomNumber;
 			}
@@ -132,13 +132,13 @@ public class MoveObject : MonoBehaviour
 	private void MoveRight()
 	{
 		pos.x -= (Time.deltaTime*speed);
-		pos.x = reverseSide ? Mathf.Clamp(pos.x-randomNumber, maxPosition, minPosition) : Mathf.Clamp(pos.x-randomNumber, minPosition, maxPosition);
+		pos.x = reverseSide ? Mathf.Clamp(pos.x, maxPosition, minPosition) : Mathf.Clamp(pos.x, minPosition, maxPosition);
 		
 		if(pos.x == (reverseSide ? maxPosition : minPosition)){
 			goingUp = true;
 			if(addRandomDistance)
 			{
-				randomNumber = Random.Range(minRandomDistance, maxRandomDistance);
+				randomNumber = Random.Range(minRandomDistance, maxRandomDistance) * (reverseSide ? -1 : 1);
 				minPosition = defaultMinPos - randomNumber;
 				maxPosition = defaultMaxPos + randomNumber;
 			}

@@ -15,6 +15,7 @@ public class MovingTexture : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		mat.mainTextureOffset = speedAxis * ((mat.mainTextureOffset.x - (speed * Time.deltaTime)) % 1);
+		amount = (amount - (speed * Time.deltaTime)) % 1;
+		mat.mainTextureOffset = speedAxis * amount;
 	}
 }

@@ -403,9 +403,9 @@ public class PlayerAnimation : AnimationController {
 
 	public void StopChargeAnim() {
 		this.animChargeIdle.time = 0;
-		this.animatedModel.animation.Stop (((PlayerAnimationName)PlayerAnimationName.ChargeIdle).ToString ());
+		this.animatedModel.animation.Stop (((PlayerAnimationName)PlayerAnimationName.ChargeIdle).ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
 		this.animCharge.time = 0;
-		this.animatedModel.animation.Stop (((PlayerAnimationName)PlayerAnimationName.Charge).ToString ());
+		this.animatedModel.animation.Stop (((PlayerAnimationName)PlayerAnimationName.Charge).ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
 	}
 
 	protected enum PlayerAnimationName {

@@ -81,7 +81,7 @@ public class SmallSpinner : Enemy
 
             if (currentHealth < maxHealth / 3f)
             {
-                if (!hasTryExplosion)
+                if (!hasTryExplosion && !isDying)
                 {
                     int rand = Random.Range(0, 100);
 

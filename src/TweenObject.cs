@@ -93,39 +93,57 @@ public class TweenObject : MonoBehaviour
 	public void SetCompleteTarget(GameObject target, string message, System.Object param)
 	{
 		GenericTween  tween = TweenManager.Instance.GetTween(moveID);
+		if(doMoveTo)
+		{
 		tween.completeTarget = target;
 		tween.completeFunction = message;
 		tween.completeParameters = param;
+		}
 		tween = TweenManager.Instance.GetTween(rotateID);
+		if(doRotateTo)
+		{
 		tween.completeTarget = target;
 		tween.completeFunction = message;
 		tween.completeParameters = param;
+		}
 			
 	}
 	
 	public void SetUpdateTarget(GameObject target, string message,  System.Object param)
 	{
 		GenericTween  tween = TweenManager.Instance.GetTween(moveID);
+		if(doMoveTo)
+		{
 		tween.updateTarget = target;
 		tween.updateFunction = message;
 		tween.updateParameters = param;
+		}
 		
 		tween = TweenManager.Instance.GetTween(rotateID);
+		if(doRotateTo)
+		{
 		tween.updateTarget = target;
 		tween.updateFunction = message;
 		tween.updateParameters = param;			
+		}
 	}
 	
 	public void SetstartTarget(GameObject target, string message, System.Object param)
 	{
 		GenericTween  tween = TweenManager.Instance.GetTween(moveID);
+		if(doMoveTo)
+		{
 		tween.startTarget = target;
 		tween.startFunction = message;
 		tween.startParameters = param;
+		}
 		
 		tween = TweenManager.Instance.GetTween(rotateID);
+		if(doRotateTo)
+		{
 		tween.startTarget = target;
 		tween.startFunction = message;
 		tween.startParameters = param;			
+		}
 	}
 }

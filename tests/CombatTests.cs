@@ -372,4 +372,68 @@ public class CombatTests
 		Host.Frames(1f);
 		Assert.True(Vector3.Distance(player.transform.position, at) > 2);
 	}
+
+	// the player walks a little: until then he stands still while attacking
+	static void Walk()
+	{
+		EasyJoystick.hostAxis = new Vector2(1, 0);
+		Host.Frames(0.5f);
+		EasyJoystick.hostAxis = Vector2.zero;
+		Host.Frames(0.5f);
+	}
+
+	[Fact]
+	public void WithATwoHandedWeaponATapAfterAShortChargeStopsTheChargeAnimation()
+	{
+		Host.PlayAsGuest();
+		Singletons.inventory.EquipWeapon(1, false);	// LDrago's hammer, held in both hands
+		Host.Frames(0.5f);
+		Animation model = Singletons.player.model.GetComponentInChildren<Animation>();
+		// let go as soon as the charge shows, before it is complete: it plays back
+		Walk();
+		UserInputHelper.Press("btn_attack");
+		for (int i = 0; i < 30 && !model["Charge_2H"].enabled; i++) Host.Frames(Host.frameTime);
+		UserInputHelper.Release("btn_attack");
+		Host.Frames(0.1f);
+		Assert.True(model["Charge_2H"].enabled && model["Charge_2H"].speed < 0);
+		UserInputHelper.Click("btn_attack");
+		Host.Frames(0.1f);
+		Assert.False(model["Charge_2H"].enabled);
+	}
+
+	[Fact]
+	public void AnEnemyKilledByTheHitThatWouldMakeItRollForAnExplosionDiesWithoutExploding()
+	{
+		Host.PlayAsGuest();
+		GameObject prefab = SmallSpinnerPrefab();
+		prefab.GetComponent<SmallSpinner>().maxHealth = 50;
+		prefab.GetComponent<SmallSpinner>().explosionPercent = 100;
+		PlaceSpawnPoint(prefab, Singletons.player.transform.position + Singletons.player.model.transform.forward * 3);
+		Host.Frames(0.1f);
+		SmallSpinner enemy = GameObject.Find("SmallSpinner(Clone)").GetComponent<SmallSpinner>();
+		Approach(enemy);
+		UserInputHelper.Click("btn_attack");
+		Host.Frames(0.6f);
+		Assert.Equal(0, enemy.currentHealth);
+		Host.Frames(1.5f);
+		Assert.True(enemy == null);
+		Assert.False(AudioController.IsPlaying("SpinnerExplosion"));
+	}
+
+	[Fact]
+	public void AChargedAttackOfAWeaponWithoutAnImpactEffectLeavesItReadyToAttackAgain()
+	{
+		Host.PlayAsGuest();
+		Singletons.player.weapon.chargedImpactFX = null;	// none assigned, as BaseWeapon.Start allows
+		Walk();
+		UserInputHelper.Press("btn_attack");
+		Host.Frames(1.2f);
+		UserInputHelper.Release("btn_attack");
+		Host.Frames(2f);
+		Assert.True(AudioController.IsPlaying("ChargeAttackDualImpact"));
+		AudioController.Stop("DualCombo1");
+		UserInputHelper.Click("btn_attack");
+		Host.Frames(0.6f);
+		Assert.True(AudioController.IsPlaying("DualCombo1"));
+	}
 }

@@ -205,4 +205,27 @@ public class LevelTests
 		Assert.True(Singletons.levelManager.levelExplored[2]);
 		Assert.NotNull(Host.Find("view_Hud.btn_pause"));
 	}
+
+	[Fact]
+	public void BossOnItsSpinnerBesideThePlayerGetsOffItAfterItsTimeOnTheSpinner()
+	{
+		Host.PlayAsGuest();
+		GameObject prefab = BossPrefab();
+		BossInfo phase = prefab.GetComponent<BeywarriorBoss>().bossInfo[0];
+		phase.attackFrequence = 0;
+		phase.spinnerAttackFrequence = 1;
+		Engine.Build(() =>
+		{
+			SpawnPoint point = new GameObject("BossSpawn").AddComponent<SpawnPoint>();
+			point.transform.position = new Vector3(0, 0, -14);
+			point.enemyPrefabs = new GameObject[] { prefab };
+		});
+		Walk(new Vector2(0, -1), () => GameObject.Find("Boss(Clone)") != null);
+		BeywarriorBoss boss = GameObject.Find("Boss(Clone)").GetComponent<BeywarriorBoss>();
+		for (int i = 0; i < 300 && !boss.onSpinner; i++) Host.Frames(Host.frameTime);
+		Assert.True(boss.onSpinner);
+		// 5 seconds on it (timeOnSpinner), counted at each of its attacks
+		for (int i = 0; i < 210 && boss.onSpinner; i++) Host.Frames(Host.frameTime);
+		Assert.False(boss.onSpinner);
+	}
 }

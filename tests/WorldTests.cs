@@ -360,4 +360,74 @@ public class WorldTests
 			Assert.Equal(1, Time.timeScale);
 		});
 	}
+
+	[Fact]
+	public void MovingPlatformsWithARandomExtraDistanceMoveAtTheirSpeedAndScrollingTexturesScroll()
+	{
+		Host.PlayAsGuest();
+		Action<MoveObject> platform = m =>
+		{
+			m.distance = 2;
+			m.minStartCooldown = m.maxStartCooldown = 0;
+			m.addRandomDistance = true;
+			m.minRandomDistance = m.maxRandomDistance = 1;
+		};
+		MoveObject lift = Place<MoveObject>("Lift", Ahead(5), m => { platform(m); m.speed = 1; });
+		MoveObject sinking = Place<MoveObject>("SinkingPlatform", Ahead(8), m => { platform(m); m.speed = 10; m.reverseSide = true; });
+		MovingTexture water = Place<MovingTexture>("Waterfall", Ahead(3), t =>
+		{
+			t.gameObject.AddComponent<MeshRenderer>();
+			t.speed = 0.5f;
+			t.speedAxis = new Vector2(0, 1);
+		});
+		float liftStart = lift.transform.position.y, sinkingStart = sinking.transform.position.y, low = sinkingStart, high = sinkingStart;
+		for (int i = 0; i < 30; i++)
+		{
+			Host.Frames(Host.frameTime);
+			low = Math.Min(low, sinking.transform.position.y);
+			high = Math.Max(high, sinking.transform.position.y);
+		}
+		// at 1 a second; sinking 2 below where it starts, each end put out by 1
+		Assert.True(Mathf.Abs(liftStart - 1 - lift.transform.position.y) < 0.1f, "lift at " + lift.transform.position.y);
+		Assert.True(low < sinkingStart - 2.9f && high > sinkingStart + 0.9f, "sinking between " + low + " and " + high);
+		Assert.Equal(-0.5f, water.renderer.material.mainTextureOffset.y, 1);
+	}
+
+	// a tween moving a level object to a place in half a second
+	static TweenObject Tween(string name, Vector3 from, Vector3 to)
+	{
+		TweenObject tween = new GameObject(name).AddComponent<TweenObject>();
+		tween.transform.position = from;
+		tween.moveTo = new TweenObject.TweenMoveTo();
+		tween.moveTo.objectToTween = tween.gameObject;
+		tween.moveTo.position = to;
+		tween.moveTo.time = 0.5f;
+		return tween;
+	}
+
+	[Fact]
+	public void ASequenceOfMovingTweensPlaysInTurnAndLeavesTheOtherTweensCallbacksAlone()
+	{
+		Host.PlayAsGuest();
+		Vector3 at = Ahead(6), up = new Vector3(0, 3, 0);
+		TweenObject lift = null, second = null;
+		Engine.Build(() =>
+		{
+			// a door that opens, then starts a lift
+			TweenObject door = Tween("Door", at, at + up);
+			door.enableAtStartUp = true;
+			lift = Tween("Lift", at + Vector3.right * 3, at + Vector3.right * 3 + up);
+			door.moveTo.onCompleteTarget = lift.gameObject;
+			door.moveTo.onCompleteFunction = "StartTweens";
+			// two stones that rise one after the other
+			GameObject stones = new GameObject("Stones");
+			Tween("Stone1", at - Vector3.right * 3, at - Vector3.right * 3 + up).transform.parent = stones.transform;
+			second = Tween("Stone2", at - Vector3.right * 5, at - Vector3.right * 5 + up);
+			second.transform.parent = stones.transform;
+			stones.AddComponent<TweenSequence>().delayIfAtStartUp = 0.1f;
+		});
+		Host.Frames(2f);
+		Assert.Equal(at.y + 3, lift.transform.position.y, 2);
+		Assert.Equal(at.y + 3, second.transform.position.y, 2);
+	}
 }
