@@ -65,8 +65,8 @@ public class AnimatedToggle : BUFAsset {
 	public void DeactivateMouse() {
 		display.gotoAndStop(currentState);
 		display.buttonMode = false;
-		display.addEventListener(MouseEvent.MOUSE_DOWN, OnMouseOver);
-		display.addEventListener(MouseEvent.MOUSE_UP, OnMouseOut);
+		display.removeEventListener(MouseEvent.MOUSE_DOWN, OnMouseOver);
+		display.removeEventListener(MouseEvent.MOUSE_UP, OnMouseOut);
 		display.removeEventListener(MouseEvent.CLICK, OnMouseClick);
 		display.removeEventListener(CEvent.ENTER_FRAME, OnRewind);
 		display.removeEventListener(CEvent.ENTER_FRAME, OnForward);

@@ -7,8 +7,8 @@ public class ChallengeQuestion
 	public string text;
 
 	[UnityEngine.NotRenamed]
-	public static RegistrationInfo New()
+	public static ChallengeQuestion New()
 	{
-		return new RegistrationInfo();
+		return new ChallengeQuestion();
 	}
 }

@@ -16,6 +16,7 @@ public class LoginMobileDisplay : BUFContainer
 	private const string REMEMBER_ME_KEY		= "RememberMe";
 	private const string USERNAME_KEY			= "UsernameLogin";
     private const string PASSWORD_KEY			= "PasswordLogin";
+    private const string SESSION_KEY			= "SessionLogin";
 	#endregion
 	
 	#region Attributes
@@ -144,7 +145,11 @@ public class LoginMobileDisplay : BUFContainer
 	
 	private void onLoginClick(CEvent e)
 	{
-		Singletons.userManager.Login(txt_username.text, txt_password.text, OnLogin);
+		// remembered: the session stands for the password, which is not kept
+		if(txt_password.text == String.Empty && PlayerPrefs.GetString(SESSION_KEY) != String.Empty && txt_username.text == PlayerPrefs.GetString(USERNAME_KEY))
+			Singletons.userManager.LoginSession(txt_username.text, PlayerPrefs.GetString(SESSION_KEY), OnLogin);
+		else
+			Singletons.userManager.Login(txt_username.text, txt_password.text, OnLogin);
         Singletons.waitingManager.ShowWaiter("WaitLogin", WaitingManager.LOADING_TYPE);
 	}
 	
@@ -160,13 +165,15 @@ public class LoginMobileDisplay : BUFContainer
 			{
 				PlayerPrefs.SetInt(REMEMBER_ME_KEY, 1);
 				PlayerPrefs.SetString(USERNAME_KEY, txt_username.text);
-				PlayerPrefs.SetString(PASSWORD_KEY, txt_password.text);
+				PlayerPrefs.SetString(PASSWORD_KEY, String.Empty);
+				PlayerPrefs.SetString(SESSION_KEY, Singletons.userManager.sessionId);
 			}
 			else
 			{
 				PlayerPrefs.SetInt(REMEMBER_ME_KEY, 0);
 				PlayerPrefs.SetString(USERNAME_KEY, String.Empty);
 				PlayerPrefs.SetString(PASSWORD_KEY, String.Empty);
+				PlayerPrefs.SetString(SESSION_KEY, String.Empty);
 			}
 			
 			Close();

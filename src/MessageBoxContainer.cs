@@ -92,6 +92,7 @@ public class MessageBoxContainer : BUFAsset
                 mc_background.visible = true;
             }
 
+            mc_background.removeEventListener(CEvent.ENTER_FRAME, onUpdate);
             mc_background.addEventListener(MouseEvent.CLICK, OnNext);
             ELayer.stage.addEventListener(KeyboardEvent.KEY_DOWN, OnNext);
 

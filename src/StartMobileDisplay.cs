@@ -195,6 +195,7 @@ public class StartMobileDisplay : BUFContainer
         {
             RegisterMobileDisplay.OnLoginHandler -= ReceiveLogin;
             OnClosingHandler -= OnCloseRegister;
+            isFromRegister = isLogin;
         }
     }
 
@@ -327,6 +328,8 @@ public class StartMobileDisplay : BUFContainer
 
     private void OnNoTryGame(CEvent e)
     {
+        btn_yes.display.removeEventListener(MouseEvent.CLICK, OnYesTryGame);
+        btn_no.display.removeEventListener(MouseEvent.CLICK, OnNoTryGame);
         ShowStartGame(true);
     }
 

@@ -47,6 +47,7 @@ public class UserManager : MonoBehaviour
 		if(_infoLogin != "|" && _infoLogin != string.Empty && _infoLogin != "null")
 		{
 			string[] arraySplit = _infoLogin.Split(new char[]{'|'});
+			Singletons.webService.Init(arraySplit[1] + "/app/");
 			if(arraySplit.Length >= 4)
 			{
 				username = arraySplit[2];
@@ -63,8 +64,6 @@ public class UserManager : MonoBehaviour
 				isWebLogin = true;
 			}	
 			string local = arraySplit[0].ToLower();
-			
-			Singletons.webService.Init(arraySplit[1] + "/app/");
 			
 			Localization.LoadFile("xml/localization/" + local + "/common" , "common" , true);
 			Singletons.gameManager.currentLocal = local;
@@ -97,6 +96,18 @@ public class UserManager : MonoBehaviour
 											  new Hashtable { 
 												{ "username", username }, 
 												{ "password", password }
+											  });
+	}
+
+	// Login with the session of an earlier login (remember-me)
+	public void LoginSession(string aUsername, string aSessionId, WebServiceCallback aOnLogin = null)
+	{
+		this.onLogin = aOnLogin;
+		username = aUsername;
+		sessionId = aSessionId;
+		Singletons.webService.SendPostRequest("getUserProgression", new WebServiceCallback(OnUserProgression),
+											  new Hashtable { 
+												{ "sessionId", sessionId }
 											  });
 	}
 
@@ -161,6 +172,7 @@ public class UserManager : MonoBehaviour
 			if(this.progression.error == null)
 			{
 				this.saveGame = this.progression.saveGame;
+				Singletons.gameManager.isRegister = true;
 				InitPlayer();
 				if(this.onLogin != null)
 				{
@@ -571,6 +583,9 @@ public class UserManager : MonoBehaviour
 			else
 			{
 				Debug.LogWarning("Failed to start a new game. Error: " + status.error.ToString());
+				info.isSuccess = false;
+				info.error = status.error.ToString();
+				this.onLogin(info);
 			}
 		}
 		else
@@ -605,6 +620,9 @@ public class UserManager : MonoBehaviour
 			else
 			{
 				Debug.LogWarning("Failed to start a new game plus. Error: " + status.error.ToString());
+				info.isSuccess = false;
+				info.error = status.error.ToString();
+				this.onLogin(info);
 			}
 		}
 		else

@@ -93,6 +93,10 @@ public class WarriorMobileDisplay : BUFContainer {
 
 	private void InitBack(bool _isFromStart) {
 		isFromStart = _isFromStart;
+		// the panel is built before SetData gives isFromStart
+		if(isFromStart) {
+			GetMC("obj_panelBeywarrior").getChildByName<MovieClip>("btn_startGame").getChildByName<pumpkin.text.TextField>("txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "btn_startGame");
+		}
 	}
 
 	private void ShowWarrior() {

@@ -101,4 +101,28 @@ public class MenuTests
 		Assert.Null(Host.Find("prompt_YesNoPopup"));
 		Assert.Contains("[OpenURL] " + url, printed);
 	}
+
+	[Fact]
+	public void LockedToggleIgnoresPresses()
+	{
+		Host.Boot();
+		MovieClip prompt = new MovieClip("60-Swf/GameLogin.swf:prompt_Login");
+		MovieClipOverlayCameraBehaviour.instance.stage.addChild(prompt);
+		AnimatedToggle toggle = new AnimatedToggle(prompt.getChildByName<MovieClip>("tgl_rememberMe"));
+		toggle.SetOFF();
+		toggle.SetLocked();
+		Host.Click("tgl_rememberMe");
+		Host.Frames(0.5f);
+		Assert.Equal(3, toggle.display.currentFrame);
+	}
+
+	[Fact]
+	public void WarriorSelectionFromTheStartOffersToStartTheGame()
+	{
+		Host.Boot();
+		Singletons.inventory.UnlockBeywarrior(0, true);
+		Singletons.menu.ShowWarriorMenuStart();
+		Host.Frames(0.5f);
+		Assert.Equal(Localization.Localize("WarriorSelection", "btn_startGame"), Text("obj_panelBeywarrior.btn_startGame.txt_label"));
+	}
 }

@@ -184,7 +184,8 @@ public class OnlineTests
 		PlayerPrefs.filePath = prefs;
 		Host.Click("btn_login");
 		Assert.Equal(username, Text("prompt_Login.mc_username.txt_label"));
-		Assert.Equal("secret99", Text("prompt_Login.mc_password.txt_label"));
+		Assert.DoesNotContain("secret99", System.IO.File.ReadAllText(prefs));
+		Assert.Equal("", Text("prompt_Login.mc_password.txt_label"));
 		Assert.Equal("on", ((MovieClip)Host.Find("tgl_rememberMe")).currentLabel);
 		Host.Click("prompt_Login.btn_ok");
 		Host.Until(() => StartLabel() == "continue", "the login at the next start");
@@ -228,12 +229,20 @@ public class OnlineTests
 		Host.Click("btn_continue");
 		Host.Until(() => Application.loadedLevelName == "Level_02", "the saved level");
 
+		// the guest's try-game prompt answered no and the registration cancelled first
 		Start();
+		Host.Click("btn_newGame");
+		Host.Click("btn_no");
+		Host.Click("btn_register");
+		Host.Click("prompt_Register.btn_close");
 		LogIn(username, "secret99");
 		Assert.Equal(500, Singletons.inventory.currentMoney);
+		Assert.NotNull(Host.Find("btn_continue"));
 		Host.Click("btn_newGame");
 		Assert.Equal("confirmation", StartLabel());
-		Host.Click("btn_yes");
+		UserInputHelper.Click("btn_yes");
+		Host.Frames(0.1f);
+		Assert.Equal("SceneLoader", Application.loadedLevelName);
 		Host.Until(() => Application.loadedLevelName == "Level_01", "the first level");
 		Assert.Equal(0, Singletons.inventory.currentMoney);
 		Assert.Equal("", Singletons.userManager.saveGame.lastCheckPoint);
@@ -248,6 +257,31 @@ public class OnlineTests
 		Host.Until(() => Application.loadedLevelName == "Level_01", "the first level");
 		Assert.False(Singletons.userManager.saveGame.finishedGame);
 		Assert.Equal(500, Singletons.inventory.currentMoney);
+	}
+
+	[Fact]
+	public void WebSiteLoginAsksTheSitesServerForTheProgression()
+	{
+		string session, username = OnlineServer.NewAccount("secret99", out session);
+		Host.Boot();
+		Singletons.userManager.OnLoginWebSite("en-us|" + OnlineServer.Url.Replace("/app/", "") + "|" + username + "|" + session);
+		Host.Until(() => Singletons.userManager.progression != null, "the progression");
+		Assert.Null(Singletons.userManager.progression.error);
+		Assert.NotNull(Singletons.userManager.saveGame);
+	}
+
+	[Fact]
+	public void NewGameAndNewGamePlusRefusedByTheServerAnswerTheirCaller()
+	{
+		Start();
+		Singletons.userManager.sessionId = "expired";
+		WebServiceInfo newGame = null, newGamePlus = null;
+		Singletons.userManager.StartNewGame(info => newGame = info);
+		Host.Until(() => newGame != null, "the new game's answer");
+		Singletons.userManager.StartNewGamePlus(info => newGamePlus = info);
+		Host.Until(() => newGamePlus != null, "the new game plus's answer");
+		Assert.False(newGame.isSuccess || newGamePlus.isSuccess);
+		Assert.Contains("Invalid session", newGame.error + newGamePlus.error);
 	}
 
 	[Fact]

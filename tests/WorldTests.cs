@@ -360,4 +360,16 @@ public class WorldTests
 			Assert.Equal(1, Time.timeScale);
 		});
 	}
+
+	[Fact]
+	public void ClickMessageAfterATimedOneWaitsForTheClick()
+	{
+		Host.PlayAsGuest();
+		Singletons.menu.hud.ShowMessage("Tutorial", "HealthUpgrade", string.Empty, false, 1f, true);
+		Host.Frames(0.5f);
+		Singletons.menu.hud.ShowMessage("Tutorial", "StormTokenUpgrade", string.Empty, true, 3f, false);
+		Host.Frames(2f);
+		Assert.Equal("in", ((MovieClip)Host.Find(messageBox)).currentLabel);
+		Assert.Equal("Storm Token Upgrade", MessageTitle());
+	}
 }
