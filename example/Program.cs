@@ -70,7 +70,12 @@ public static class Program
 			UserInputHelper.Type(arg, words.Length > 2 ? words[2] : "");
 			break;
 		case "key":
-			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+			KeyCode key;
+			if (!Enum.TryParse(arg, true, out key))
+			{
+				Console.WriteLine("unknown key: " + arg);
+				return true;
+			}
 			UserInputHelper.Key(key);
 			Input.SetKey(key, true);
 			Run(frameTime);
@@ -89,7 +94,10 @@ public static class Program
 
 	static float Number(string text)
 	{
-		return float.Parse(text, CultureInfo.InvariantCulture);
+		float number;
+		if (!float.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out number))
+			Console.WriteLine("not a number: '" + text + "'");
+		return number;
 	}
 
 	// The open views and prompts, with their visible buttons and texts.

@@ -3,7 +3,7 @@ using UnityEngine;
 public class CharacterPickup : GPICollectible {
 	public int prize = 8000;
 	public Color floatingTextColor;
-	private string floatingTextMessage;
+	private string floatingTextMessage = string.Empty;
 	
 	protected override void PickUp ()
 	{

@@ -415,7 +415,7 @@ public class CorruptedNinja : Enemy
 		if(isAttacking)
 			animationController.StopMovement();
 		isDashing=false;
-		scriptSteering.enabled=true;
+		scriptSteering.enabled=!isDying;
 		canMove=true;
 		timerAttack=0;
 	}

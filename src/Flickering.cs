@@ -15,6 +15,7 @@ public class Flickering : MonoBehaviour
 	void Flicker()
 	{
 		objectToFlicker.active = !objectToFlicker.active;
+		Invoke("Flicker", Random.Range(minRandomTime, maxRandomTime));
 	}
 	
 }

@@ -89,6 +89,8 @@ public class LevelManager : MonoBehaviour
 	{
 		if(_level >= 1 && _level <= 5)
 		{
+			Singletons.waitingManager.ShowWaiter("LevelLoading", "LEVEL_LOADING", false);
+			
 			if(Singletons.input != null)
 				Singletons.input.moveInput.ActivateControle(false);
 			
@@ -109,6 +111,8 @@ public class LevelManager : MonoBehaviour
 	{
 		if(levelToLoad >= 1 && levelToLoad <= 5)
 		{
+			Singletons.waitingManager.ShowWaiter("LevelLoading", "LEVEL_LOADING", false);
+			
 			if(Singletons.input != null)
 				Singletons.input.moveInput.ActivateControle(false);
 			
@@ -273,12 +277,12 @@ public class LevelManager : MonoBehaviour
 	
 	void Update () 
 	{
-		if(Singletons.gameManager.cheatActivated)
+		if(Singletons.gameManager.cheatActivated && numberCheckPoint > 0)
 		{
 			if(Input.GetKeyUp(KeyCode.Alpha1))
 			{
 				currentCheckPoint--;
-				if(currentCheckPoint < 1)
+				if(currentCheckPoint < 1 || currentCheckPoint > numberCheckPoint)
 					currentCheckPoint = numberCheckPoint;
 				
 				Singletons.player.transform.position = GameObject.Find("CheckPoint"+currentCheckPoint).transform.position;

@@ -373,6 +373,7 @@ public class LootManager : MonoBehaviour {
 	{
 		if(isCheckRare == true)
 			return;
+		isCheckRare = true;
 
 	
 		for(int i = 0; i < System.Enum.GetValues(typeof(Loot.Category)).Length; i++)

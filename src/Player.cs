@@ -324,12 +324,12 @@ public class Player : CharacterBase
 				onTar = true;
 				animationController.SwitchWalkSound(true);
 			}
-			else if (hitInfo.collider.tag == "TarCorrupted" && !onTar)
+			else if (hitInfo.collider.tag == "TarCorrupted" && !onTarCorrupted)
 			{
 				onTarCorrupted = true;
 				animationController.SwitchWalkSound(true);
 			}
-			else if (hitInfo.collider.tag != "Tar")
+			else if (hitInfo.collider.tag != "Tar" && hitInfo.collider.tag != "TarCorrupted")
 			{
 				if (onTar || onTarCorrupted)
 				{
@@ -738,9 +738,9 @@ public class Player : CharacterBase
 			else 
 			{
 				if (rigidbody.velocity.magnitude <= 8 && spinnerTrailFX.isPlaying)
-					spinnerTrailFX.Play();
-				else if (rigidbody.velocity.magnitude > 8 && spinnerTrailFX.isStopped)
 					spinnerTrailFX.Stop();
+				else if (rigidbody.velocity.magnitude > 8 && spinnerTrailFX.isStopped)
+					spinnerTrailFX.Play();
 					
 				tempSpeedOnSpinner = speedOnSpinner * Time.deltaTime * 60;
 		
@@ -1052,6 +1052,7 @@ public class Player : CharacterBase
 		{
 			GetOffSpinner();
 			onSpinner = !onSpinner;
+			lastStateOnSpinner = onSpinner;
 		}
 	}
 	
@@ -1066,6 +1067,7 @@ public class Player : CharacterBase
 		if (onSpinner)
 		{
 			onSpinner = false;
+			lastStateOnSpinner = false;
 			GetOffSpinner();
 		}
 		RemoveControl(6f);

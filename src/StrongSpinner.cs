@@ -151,7 +151,7 @@ public class StrongSpinner : Enemy
 
     protected override void Update()
     {
-        if (!isExplosing && !isGusting && !isCharging && !isBeingKnockBack)
+        if (!isDying && !isExplosing && !isGusting && !isCharging && !isBeingKnockBack)
         {
             timerAttack += Time.deltaTime;
 
@@ -191,7 +191,7 @@ public class StrongSpinner : Enemy
             }
         }
 
-        if (isCharging)
+        if (isCharging && !isDying)
         {
             model.transform.rotation = Quaternion.Slerp(model.transform.rotation, Quaternion.LookRotation(Singletons.player.transform.position - transform.position, Vector3.up), speedTargetingGust * Time.deltaTime);
 
