@@ -47,7 +47,11 @@ public class BUFContainer : MovieClip, IDisposable {
 		frameOut = getFrameLabel( OUT );
 	}
 
-	public virtual void Dispose() {}
+	public virtual void Dispose() {
+		if (blocker != null && blocker.parent == ELayer.PROMPT) {
+			ELayer.PROMPT.removeChild( blocker );
+		}
+	}
 
 	public virtual void SetData(params object[] aData) {
 		this.data = aData;

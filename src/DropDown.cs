@@ -327,6 +327,7 @@ public class DropDown : BUFAsset
     public void Clean()
     {
         display.removeEventListener(MouseEvent.MOUSE_DOWN, StartDrag);
+        display.removeEventListener(MouseEvent.MOUSE_UP, StopDrag);
         display.removeEventListener(CEvent.ENTER_FRAME, OnDragging);
 
         for (int i = 0; i < movieClip.Length; i++)

@@ -15,6 +15,7 @@ public class PromocodeMobileDisplay : BUFContainer
 		TextField txt_inputField {get; set;}
 
 		bool _isIngame;
+		string _redeemedCode;
 
 		public PromocodeMobileDisplay() : base("60-Swf/GameLogin.swf:prompt_RedeemCode", false)
 		{
@@ -81,7 +82,8 @@ public class PromocodeMobileDisplay : BUFContainer
 
 		void onRedeem(CEvent e)
 		{
-				Singletons.redeemCodeManager.RedeemCode(txt_inputField.text, onRedeemResponse);
+				_redeemedCode = txt_inputField.text;
+				Singletons.redeemCodeManager.RedeemCode(_redeemedCode, onRedeemResponse);
 		}
 
 		void onBeylocker(CEvent _event) {
@@ -106,7 +108,7 @@ public class PromocodeMobileDisplay : BUFContainer
 		{
 				if (response.success)
 				{
-					string currentCode = txt_inputField.text.Substring(0, 2);
+					string currentCode = _redeemedCode.Substring(0, 2);
 					if (currentCode == "55" || currentCode == "66")
 					{
 						AnalyticManager.Interaction(

@@ -37,7 +37,11 @@ public class RegistrationManager : MonoBehaviour
 				onRegistrationInfo(response);
 		}
 		else
+		{
 			Debug.Log("Failed to get registration infos. Error: " + info.error);
+			if(onRegistrationInfo != null)
+				onRegistrationInfo(new RegistrationInfo { error = new HAMError { message = info.error } });
+		}
 	}
 	
 	#endregion
@@ -63,7 +67,11 @@ public class RegistrationManager : MonoBehaviour
 				onUsernameValidation(response);
 		}
 		else
+		{
 			Debug.Log("Failed to validate username. Error: " + info.error);
+			if(onUsernameValidation != null)
+				onUsernameValidation(new UsernameValidationResponse { error = new HAMError { message = info.error } });
+		}
 	}
 	
 	#endregion
@@ -96,7 +104,11 @@ public class RegistrationManager : MonoBehaviour
 				onRegistrationCallback(response);
 		}
 		else
+		{
 			Debug.Log("Failed to register. Error: " + info.error);
+			if(onRegistrationCallback != null)
+				onRegistrationCallback(new RegistrationResponse { error = new HAMError { message = info.error } });
+		}
 	}
 	
 	#endregion

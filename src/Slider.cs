@@ -14,7 +14,6 @@ public class Slider : BUFAsset {
 	
 	public Slider(MovieClip mc, ProcessSliderValue _currentFunction, int _roundingValue = 3 ) : base(mc) {
 		display.addEventListener(MouseEvent.MOUSE_DOWN, StartDragging);
-		MovieClipOverlayCameraBehaviour.instance.stage.addEventListener(MouseEvent.MOUSE_UP, StopDragging);
 
 		display.addEventListener(CEvent.ENTER_FRAME, OnDragging);
 
@@ -27,10 +26,12 @@ public class Slider : BUFAsset {
 	
 	private void StartDragging(CEvent _event) {
 		isDragging = true;
+		MovieClipOverlayCameraBehaviour.instance.stage.addEventListener(MouseEvent.MOUSE_UP, StopDragging);
 	}
 	
 	private void StopDragging(CEvent _event) {
 		isDragging = false;
+		MovieClipOverlayCameraBehaviour.instance.stage.removeEventListener(MouseEvent.MOUSE_UP, StopDragging);
 	}
 
 	private void OnDragging(CEvent _event) {

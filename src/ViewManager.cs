@@ -26,6 +26,8 @@ public class ViewManager {
 	public object ChangeMainView(Type type, params object[] objects) {
 		try {
 			var obj = type.GetConstructor(new Type[]{}).Invoke( new object[]{} );
+			BUFContainer view = (BUFContainer)obj;
+			view.SetData( objects );
 
 			if ( currentView != null ) {
 				currentView.Dispose();
@@ -35,8 +37,7 @@ public class ViewManager {
 				}
 			}
 
-			currentView = (BUFContainer)obj;
-			currentView.SetData( objects );
+			currentView = view;
 			ELayer.VIEW.addChild( currentView );
 
 			return obj;

@@ -22,6 +22,8 @@ public class WebServiceManager : MonoBehaviour {
 
 	private IEnumerator WaitForAnswer(WWW www, WebServiceCallback callback) {
 		yield return www;
-		callback(new WebServiceInfo { text = www.text, error = www.error, isSuccess = string.IsNullOrEmpty(www.error) });
+		WebServiceInfo info = new WebServiceInfo { text = www.text, error = www.error, isSuccess = string.IsNullOrEmpty(www.error) };
+		www.Dispose();
+		callback(info);
 	}
 }

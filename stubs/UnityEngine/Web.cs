@@ -15,7 +15,7 @@ namespace UnityEngine
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 	}
 
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<string[]> request;
@@ -42,5 +42,7 @@ namespace UnityEngine
 		public string text { get { return isDone ? request.Result[0] : ""; } }
 		// null on success
 		public string error { get { return isDone ? request.Result[1] : null; } }
+		// the response is released as soon as it is read: nothing else to free
+		public void Dispose() { }
 	}
 }
