@@ -183,7 +183,7 @@ public class Player : CharacterBase
 				false
 			);
 			ChangeArmorSet(isEquipingEbonite);
-			Singletons.inventory.EquipSpinner(Singletons.inventory.GetCurrentBeyWarrior().indexInArray);
+			Singletons.inventory.EquipSpinner(Singletons.inventory.GetCurrentSpinner().indexInArray);
 		}
 		else
 		{
@@ -379,7 +379,7 @@ public class Player : CharacterBase
 			PopOffRail();
 		}
 		if (currentPositionPath < navMeshAgent.path.corners.Length - 1
-		&& Singletons.player.transform.position == navMeshAgent.path.corners[currentPositionPath])
+		&& Vector3.Distance(Singletons.player.transform.position, navMeshAgent.path.corners[currentPositionPath]) < 0.5f)
 		{
 			currentPositionPath++;
 		}

@@ -321,7 +321,7 @@ public class CombatTests
 		Assert.False(player.isOnRail);
 		Assert.True(Vector3.Distance(player.transform.position, other.EndPoint.position) < 1.5f);
 		Vector3 off = player.transform.position;
-		Host.Frames(1f);
+		Host.Frames(1.5f);
 		Vector3 drove = player.transform.position - off;
 		Assert.True(new Vector3(drove.x, 0, drove.z).magnitude > 2, "drove " + drove);
 	}

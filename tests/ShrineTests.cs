@@ -257,7 +257,7 @@ public class ShrineTests
 	}
 
 	[Fact]
-	public void ChangingBackToAWarriorEquipsTheSpinnerItHad()
+	public void ChangingBackToAWarriorEquipsTheSpinnerItHadAndKeepsItInTheNextLevel()
 	{
 		Play(0, ",\"inventory\":[{\"componentId\":2,\"levelUnlocked\":1}]");
 		ChangeWarrior(1, "btn_rightArrow");
@@ -273,6 +273,10 @@ public class ShrineTests
 		ChangeWarrior(2, "btn_leftArrow");
 		ChangeWarrior(3, "btn_rightArrow");
 		Assert.Equal("LDrago", Singletons.inventory.GetCurrentBeyWarrior().name);
+		Assert.StartsWith("PegasusSpinner", Singletons.player.spinner.name);
+		// and keeps it in the next level
+		Singletons.levelManager.LoadeLevelWithNumber(2);
+		Host.Until(() => Host.Find("btn_attack") != null, "the level");
 		Assert.StartsWith("PegasusSpinner", Singletons.player.spinner.name);
 	}
 
