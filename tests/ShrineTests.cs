@@ -247,13 +247,15 @@ public class ShrineTests
 		Host.Until(() => Save().GetProperty("equippedBeyWarriorConfigId").GetInt32() == Int(Config("beyWarriorConfigs", "beyWarriorId", 2), "beyWarriorConfigId"), "the warrior on the server");
 	}
 
-	// At a new shrine in front of the player, the warrior view: the arrow, then start.
+	// At a new shrine in front of the player, the warrior view: the arrow, then start. The shrine is then taken away, so
+	// that the next one stands alone in front of the player.
 	static void ChangeWarrior(int shrine, string arrow)
 	{
-		UseShrine(shrine);
+		ShrineOfPeace used = UseShrine(shrine);
 		Host.Click("btn_warrior");
 		Host.Click(arrow);
 		Host.Click("btn_startGame");
+		GameObject.Destroy(used.gameObject);
 	}
 
 	[Fact]
