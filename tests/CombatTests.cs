@@ -93,22 +93,6 @@ public class CombatTests
 		return money;
 	}
 
-	// A pickup of the level (GPICollectible): a trigger the player walks into
-	static T PlacePickup<T>(string name, Vector3 at) where T : GPICollectible
-	{
-		T pickup = null;
-		Engine.Build(() =>
-		{
-			GameObject go = new GameObject(name);
-			go.transform.position = at;
-			SphereCollider trigger = go.AddComponent<SphereCollider>();
-			trigger.isTrigger = true;
-			trigger.center = new Vector3(0, 1, 0);
-			pickup = go.AddComponent<T>();
-		});
-		return pickup;
-	}
-
 	// A crate of the level that storm and charged attacks break
 	static GPIDestrutible PlaceCrate(Vector3 at)
 	{
@@ -136,7 +120,7 @@ public class CombatTests
 	// Picks up the spinner placed at the player's feet and transforms with the HUD toggle
 	static void RideSpinner()
 	{
-		PlacePickup<SpinnerPickup>("SpinnerPickup", Singletons.player.transform.position);
+		Host.PlacePickup<SpinnerPickup>("SpinnerPickup", Singletons.player.transform.position);
 		Host.Frames(0.5f);
 		Host.Click("tgl_spinner");
 		Assert.True(Singletons.player.onSpinner);
@@ -238,7 +222,7 @@ public class CombatTests
 		Host.PlayAsGuest();
 		Player player = Singletons.player;
 		Assert.Null(Host.Find("view_Hud.tgl_spinner"));
-		PlacePickup<SpinnerPickup>("SpinnerPickup", player.transform.position);
+		Host.PlacePickup<SpinnerPickup>("SpinnerPickup", player.transform.position);
 		Host.Frames(0.5f);
 		Assert.True(Singletons.inventory.spinnerMecanicUnlocked);
 		Assert.NotNull(Host.Find("view_Hud.tgl_spinner"));
@@ -246,7 +230,7 @@ public class CombatTests
 		Assert.Null(GameObject.Find("SpinnerPickup"));
 
 		// a storm token: its tutorial message stops the game until tapped
-		PlacePickup<StormTokenPickup>("StormTokenPickup", player.transform.position);
+		Host.PlacePickup<StormTokenPickup>("StormTokenPickup", player.transform.position);
 		Host.Frames(0.5f);
 		Assert.Equal(1, Singletons.inventory.stormTokenCurrent);
 		Assert.Equal("on", Label("view_Hud.obj_stormTokens.mc_token1"));

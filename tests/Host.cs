@@ -46,6 +46,22 @@ public static class Host
 		return go;
 	}
 
+	// A pickup of the level (GPICollectible): a trigger the player walks into
+	public static T PlacePickup<T>(string name, Vector3 at) where T : GPICollectible
+	{
+		T pickup = null;
+		Engine.Build(() =>
+		{
+			GameObject go = new GameObject(name);
+			go.transform.position = at;
+			SphereCollider trigger = go.AddComponent<SphereCollider>();
+			trigger.isTrigger = true;
+			trigger.center = new Vector3(0, 1, 0);
+			pickup = go.AddComponent<T>();
+		});
+		return pickup;
+	}
+
 	public static void Frames(float seconds)
 	{
 		for (float t = 0; t < seconds; t += frameTime) Engine.Step(frameTime);

@@ -264,13 +264,7 @@ public class ShrineTests
 		Play(0, ",\"inventory\":[{\"componentId\":2,\"levelUnlocked\":1}]");
 		ChangeWarrior(1, "btn_rightArrow");
 		// the spinner pickup (Pegasus's spinner) at L-Drago's feet
-		Engine.Build(() =>
-		{
-			GameObject go = new GameObject("SpinnerPickup");
-			go.transform.position = Singletons.player.transform.position;
-			go.AddComponent<SphereCollider>().isTrigger = true;
-			go.AddComponent<SpinnerPickup>();
-		});
+		Host.PlacePickup<SpinnerPickup>("SpinnerPickup", Singletons.player.transform.position);
 		Host.Frames(0.5f);
 		ChangeWarrior(2, "btn_leftArrow");
 		ChangeWarrior(3, "btn_rightArrow");
@@ -369,13 +363,7 @@ public class ShrineTests
 		Host.Frames(1.5f);
 		Assert.Equal("Level_Bonus", Application.loadedLevelName);
 
-		Engine.Build(() =>
-		{
-			GameObject go = new GameObject("CharacterPickup");
-			go.transform.position = Singletons.player.transform.position;
-			go.AddComponent<SphereCollider>().isTrigger = true;
-			go.AddComponent<CharacterPickup>();
-		});
+		Host.PlacePickup<CharacterPickup>("CharacterPickup", Singletons.player.transform.position);
 		Host.Frames(0.5f);
 		Assert.True(Singletons.inventory.FindWarriorInfo(2).isUnlocked);
 		Assert.Empty(Singletons.inventory.SecretKey);
