@@ -74,11 +74,11 @@ public class OptionsMobileDisplay : BUFContainer
 
 		void InitLabels()
 		{
-				(GetTXT("btn_ok.mc_label.txt_label") as TextField).text = Localization.Localize(LOCALIZATION_SECTION, "btn_ok");
-				(GetTXT("mc_fx.txt_label") as TextField).text = Localization.Localize(LOCALIZATION_SECTION, "mc_fx");
-				(GetTXT("mc_music.txt_label") as TextField).text = Localization.Localize(LOCALIZATION_SECTION, "mc_music");
-				(GetTXT("mc_options.txt_label") as TextField).text = Localization.Localize(LOCALIZATION_SECTION, "mc_options");
-				(GetTXT("mc_options.txt_label") as TextField).colorTransform = Color.black;
+				GetTXT("btn_ok.mc_label.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "btn_ok");
+				GetTXT("mc_fx.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "mc_fx");
+				GetTXT("mc_music.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "mc_music");
+				GetTXT("mc_options.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "mc_options");
+				GetTXT("mc_options.txt_label").colorTransform = Color.black;
 		}
 
 		void InitVisual ()

@@ -39,10 +39,10 @@ public class PauseMobileDisplay : BUFContainer
 
 		void InitButtons()
 		{
-				(GetTXT("mc_worldMap.txt_label") as TextField).text = Localization.Localize(LOCALIZATION_SECTION, "mc_worldMap");
-				(GetTXT("btn_quit.mc_label.txt_label") as TextField).text = Localization.Localize(LOCALIZATION_SECTION, "btn_quit");
-				(GetTXT("btn_howTo.mc_label.txt_label") as TextField).text = Localization.Localize(LOCALIZATION_SECTION, "btn_howTo");
-				(GetTXT("btn_options.mc_label.txt_label") as TextField).text = Localization.Localize(LOCALIZATION_SECTION, "btn_options");
+				GetTXT("mc_worldMap.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "mc_worldMap");
+				GetTXT("btn_quit.mc_label.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "btn_quit");
+				GetTXT("btn_howTo.mc_label.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "btn_howTo");
+				GetTXT("btn_options.mc_label.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "btn_options");
                
 				btn_quit.display.addEventListener(MouseEvent.CLICK, onQuit);
 				btn_howTo.display.addEventListener(MouseEvent.CLICK, onHowTo);

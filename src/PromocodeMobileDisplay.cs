@@ -70,9 +70,9 @@ public class PromocodeMobileDisplay : BUFContainer
 
 		void InitLabels()
 		{
-				(GetTXT("mc_title.txt_label") as TextField).text = Localization.Localize(LOCALIZATION_SECTION, "mc_title");
+				GetTXT("mc_title.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "mc_title");
 				txt_inputField.text = Localization.Localize(LOCALIZATION_SECTION, "enter_text");
-				(GetTXT("mc_description.txt_label") as TextField).text = string.Empty;
+				GetTXT("mc_description.txt_label").text = string.Empty;
 		}
 
 		void OnClose(CEvent e)

@@ -90,7 +90,7 @@ public class StartMobileDisplay : BUFContainer
         btn_no.txt_label.text = Localization.Localize(LOCALIZATION_SECTION, "btn_no");
         btn_yes.txt_label.text = Localization.Localize(LOCALIZATION_SECTION, "btn_yes");
 
-        ((TextField)GetTXT("mc_guestOffline.txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "mc_guestOffline");
+        GetTXT("mc_guestOffline.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "mc_guestOffline");
     }
 
     public override void Dispose()
