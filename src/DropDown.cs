@@ -225,16 +225,16 @@ public class DropDown : BUFAsset
         if (isDragging)
         {
             var mousePosition = Input.mousePosition;
-            var difftance = (mousePosition.y - currentMousePosition.y);
+            var distance = (mousePosition.y - currentMousePosition.y);
 
-            _travelledDistance += difftance;
+            _travelledDistance += distance;
 
-            if (movieClip[0].y + -(difftance) < _minPosition && movieClip[0].y + -(difftance) > -(_maxScroll - 40))
+            if (movieClip[0].y + -(distance) < _minPosition && movieClip[0].y + -(distance) > -(_maxScroll - 40))
             {
                 for (int i = 0; i < movieClip.Length; i++)
                 {
                     var mc = movieClip[i];
-                    mc.y = mc.y + -(difftance);
+                    mc.y = mc.y + -(distance);
                 }
             }
             UpdateElementsVisibility();

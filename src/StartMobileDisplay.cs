@@ -189,9 +189,9 @@ public class StartMobileDisplay : BUFContainer
 
     private void OnCloseRegister(BUFContainer view)
     {
-        IRegister login = Singletons.menu.register;
+        IRegister register = Singletons.menu.register;
 
-        if (login != null && ReferenceEquals(view, (login as RegisterMobile).registerIntancied))
+        if (register != null && ReferenceEquals(view, (register as RegisterMobile).registerIntancied))
         {
             RegisterMobileDisplay.OnLoginHandler -= ReceiveLogin;
             OnClosingHandler -= OnCloseRegister;
