@@ -90,7 +90,7 @@ public class StartMobileDisplay : BUFContainer
         btn_no.txt_label.text = Localization.Localize(LOCALIZATION_SECTION, "btn_no");
         btn_yes.txt_label.text = Localization.Localize(LOCALIZATION_SECTION, "btn_yes");
 
-        ((TextField)GetTXT("mc_guestOffline.txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "mc_guestOffline");
+        GetTXT("mc_guestOffline.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "mc_guestOffline");
     }
 
     public override void Dispose()
@@ -189,9 +189,9 @@ public class StartMobileDisplay : BUFContainer
 
     private void OnCloseRegister(BUFContainer view)
     {
-        IRegister login = Singletons.menu.register;
+        IRegister register = Singletons.menu.register;
 
-        if (login != null && ReferenceEquals(view, (login as RegisterMobile).registerIntancied))
+        if (register != null && ReferenceEquals(view, (register as RegisterMobile).registerIntancied))
         {
             RegisterMobileDisplay.OnLoginHandler -= ReceiveLogin;
             OnClosingHandler -= OnCloseRegister;
