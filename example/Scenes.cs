@@ -226,8 +226,8 @@ public static class Scenes
 		}
 		inventory.riftKey = Prefab("RiftKey").AddComponent<ItemInfoWeapon>();
 		((ItemInfoWeapon)inventory.riftKey).isRiftKey = true;
-		inventory.listWeaponUpgrade = new WeaponUpgradeInfo[5];
-		for (int i = 0; i < 5; i++)
+		inventory.listWeaponUpgrade = new WeaponUpgradeInfo[BaseWeapon.WEAPON_MAX_LEVEL];
+		for (int i = 0; i < BaseWeapon.WEAPON_MAX_LEVEL; i++)
 		{
 			inventory.listWeaponUpgrade[i] = Prefab("WeaponUpgrade" + (i + 1)).AddComponent<WeaponUpgradeInfo>();
 			inventory.listWeaponUpgrade[i].level = i + 1;
