@@ -48,47 +48,47 @@ public class PlayerAnimation : AnimationController {
 		twoHanded = false;
 		base.initAnims();
 
-		this.animRun = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Run).ToString ()];
-		this.animFlinchHurt = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.FlinchHurt).ToString ()];
-		this.animSmallHurt = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.SmallHurt).ToString ()];
-		this.animBigHurt = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.BigHurt).ToString ()];
-		this.animBigHurt_Standup = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.BigHurt_Standup).ToString ()];
-		this.animAttack1 = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Attack1).ToString ()];
-		this.animAttack2 = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Attack2).ToString ()];
-		this.animAttack3 = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Attack3).ToString ()];
-		this.animAttack4 = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Attack4).ToString ()];
-		this.animCharge = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Charge).ToString ()];
-		this.animChargeIdle = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.ChargeIdle).ToString ()];
-		this.animChargeAttack = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.ChargeAttack).ToString ()];
-		this.animFall = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Fall).ToString ()];
-		this.animLanding = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Landing).ToString ()];
-		this.animSpinnerAttack = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.SpinnerAttack).ToString ()];
-		this.animBossDeath = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.BossDeath).ToString ()];
-		this.animBossIntro = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.BossIntro).ToString ()];
+		this.animRun = animatedModel.animation[PlayerAnimationName.Run.ToString ()];
+		this.animFlinchHurt = animatedModel.animation[PlayerAnimationName.FlinchHurt.ToString ()];
+		this.animSmallHurt = animatedModel.animation[PlayerAnimationName.SmallHurt.ToString ()];
+		this.animBigHurt = animatedModel.animation[PlayerAnimationName.BigHurt.ToString ()];
+		this.animBigHurt_Standup = animatedModel.animation[PlayerAnimationName.BigHurt_Standup.ToString ()];
+		this.animAttack1 = animatedModel.animation[PlayerAnimationName.Attack1.ToString ()];
+		this.animAttack2 = animatedModel.animation[PlayerAnimationName.Attack2.ToString ()];
+		this.animAttack3 = animatedModel.animation[PlayerAnimationName.Attack3.ToString ()];
+		this.animAttack4 = animatedModel.animation[PlayerAnimationName.Attack4.ToString ()];
+		this.animCharge = animatedModel.animation[PlayerAnimationName.Charge.ToString ()];
+		this.animChargeIdle = animatedModel.animation[PlayerAnimationName.ChargeIdle.ToString ()];
+		this.animChargeAttack = animatedModel.animation[PlayerAnimationName.ChargeAttack.ToString ()];
+		this.animFall = animatedModel.animation[PlayerAnimationName.Fall.ToString ()];
+		this.animLanding = animatedModel.animation[PlayerAnimationName.Landing.ToString ()];
+		this.animSpinnerAttack = animatedModel.animation[PlayerAnimationName.SpinnerAttack.ToString ()];
+		this.animBossDeath = animatedModel.animation[PlayerAnimationName.BossDeath.ToString ()];
+		this.animBossIntro = animatedModel.animation[PlayerAnimationName.BossIntro.ToString ()];
 		
 		setupAnimsOptions();
 	}
 
 	public void initTHAnims() {
 		twoHanded = true;
-		this.animDead = animatedModel.animation[((BasicAnimation)BasicAnimation.Death).ToString() + TWO_HANDED_SUFFIX];
-		this.animIdle = animatedModel.animation[((BasicAnimation)BasicAnimation.Idle).ToString() + TWO_HANDED_SUFFIX];
-		this.animRun = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Run).ToString() + TWO_HANDED_SUFFIX];
-		this.animFlinchHurt = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.FlinchHurt).ToString() + TWO_HANDED_SUFFIX];
-		this.animSmallHurt = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.SmallHurt).ToString() + TWO_HANDED_SUFFIX];
-		this.animBigHurt = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.BigHurt).ToString() + TWO_HANDED_SUFFIX];
-		this.animBigHurt_Standup = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.BigHurt_Standup).ToString() + TWO_HANDED_SUFFIX];
-		this.animAttack1 = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Attack1).ToString () + TWO_HANDED_SUFFIX];
-		this.animAttack2 = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Attack2).ToString () + TWO_HANDED_SUFFIX];
-		this.animAttack3 = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Attack3).ToString() + TWO_HANDED_SUFFIX];
-		this.animCharge = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Charge).ToString() + TWO_HANDED_SUFFIX];
-		this.animChargeIdle = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.ChargeIdle).ToString() + TWO_HANDED_SUFFIX];
-		this.animChargeAttack = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.ChargeAttack).ToString() + TWO_HANDED_SUFFIX];
-		this.animFall = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Fall).ToString() + TWO_HANDED_SUFFIX];
-		this.animLanding = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.Landing).ToString() + TWO_HANDED_SUFFIX];
-		this.animSpinnerAttack = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.SpinnerAttack).ToString() + TWO_HANDED_SUFFIX];
-		this.animBossDeath = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.BossDeath).ToString() + TWO_HANDED_SUFFIX];
-		this.animBossIntro = animatedModel.animation[((PlayerAnimationName)PlayerAnimationName.BossIntro).ToString() + TWO_HANDED_SUFFIX];
+		this.animDead = animatedModel.animation[BasicAnimation.Death.ToString() + TWO_HANDED_SUFFIX];
+		this.animIdle = animatedModel.animation[BasicAnimation.Idle.ToString() + TWO_HANDED_SUFFIX];
+		this.animRun = animatedModel.animation[PlayerAnimationName.Run.ToString() + TWO_HANDED_SUFFIX];
+		this.animFlinchHurt = animatedModel.animation[PlayerAnimationName.FlinchHurt.ToString() + TWO_HANDED_SUFFIX];
+		this.animSmallHurt = animatedModel.animation[PlayerAnimationName.SmallHurt.ToString() + TWO_HANDED_SUFFIX];
+		this.animBigHurt = animatedModel.animation[PlayerAnimationName.BigHurt.ToString() + TWO_HANDED_SUFFIX];
+		this.animBigHurt_Standup = animatedModel.animation[PlayerAnimationName.BigHurt_Standup.ToString() + TWO_HANDED_SUFFIX];
+		this.animAttack1 = animatedModel.animation[PlayerAnimationName.Attack1.ToString () + TWO_HANDED_SUFFIX];
+		this.animAttack2 = animatedModel.animation[PlayerAnimationName.Attack2.ToString () + TWO_HANDED_SUFFIX];
+		this.animAttack3 = animatedModel.animation[PlayerAnimationName.Attack3.ToString() + TWO_HANDED_SUFFIX];
+		this.animCharge = animatedModel.animation[PlayerAnimationName.Charge.ToString() + TWO_HANDED_SUFFIX];
+		this.animChargeIdle = animatedModel.animation[PlayerAnimationName.ChargeIdle.ToString() + TWO_HANDED_SUFFIX];
+		this.animChargeAttack = animatedModel.animation[PlayerAnimationName.ChargeAttack.ToString() + TWO_HANDED_SUFFIX];
+		this.animFall = animatedModel.animation[PlayerAnimationName.Fall.ToString() + TWO_HANDED_SUFFIX];
+		this.animLanding = animatedModel.animation[PlayerAnimationName.Landing.ToString() + TWO_HANDED_SUFFIX];
+		this.animSpinnerAttack = animatedModel.animation[PlayerAnimationName.SpinnerAttack.ToString() + TWO_HANDED_SUFFIX];
+		this.animBossDeath = animatedModel.animation[PlayerAnimationName.BossDeath.ToString() + TWO_HANDED_SUFFIX];
+		this.animBossIntro = animatedModel.animation[PlayerAnimationName.BossIntro.ToString() + TWO_HANDED_SUFFIX];
 		
 		setupAnimsOptions();
 	}
@@ -236,7 +236,7 @@ public class PlayerAnimation : AnimationController {
 					tempSound.transform.parent = Singletons.player.transform;
 				}
 			}
-			animatedModel.animation.CrossFade(((PlayerAnimationName)PlayerAnimationName.Run).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.5f);
+			animatedModel.animation.CrossFade(PlayerAnimationName.Run.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.5f);
 		}else{
 			if(AudioController.IsPlaying(WalkSound)) {
 				AudioController.Stop(WalkSound);
@@ -259,7 +259,7 @@ public class PlayerAnimation : AnimationController {
 	/// </summary>
 	public void PlayFlinchHurt() {
 		// Play the hurt
-		animatedModel.animation.CrossFade(((PlayerAnimationName)PlayerAnimationName.FlinchHurt).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+		animatedModel.animation.CrossFade(PlayerAnimationName.FlinchHurt.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
 	}
 
 	/// <summary>
@@ -267,7 +267,7 @@ public class PlayerAnimation : AnimationController {
 	/// </summary>
 	public void PlaySmallHurt() {
 		// Play the hurt
-		animatedModel.animation.CrossFade(((PlayerAnimationName)PlayerAnimationName.SmallHurt).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+		animatedModel.animation.CrossFade(PlayerAnimationName.SmallHurt.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
 	}
 
 	/// <summary>
@@ -275,8 +275,8 @@ public class PlayerAnimation : AnimationController {
 	/// </summary>
 	public void PlayBigHurt() {
 		// Play the hurt
-		animatedModel.animation.CrossFade(((PlayerAnimationName)PlayerAnimationName.BigHurt).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
-		animatedModel.animation.CrossFadeQueued(((PlayerAnimationName)PlayerAnimationName.BigHurt_Standup).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+		animatedModel.animation.CrossFade(PlayerAnimationName.BigHurt.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+		animatedModel.animation.CrossFadeQueued(PlayerAnimationName.BigHurt_Standup.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
 	}
 
 	/// <summary>
@@ -295,14 +295,14 @@ public class PlayerAnimation : AnimationController {
         {
             this.animCharge.wrapMode = WrapMode.Once;
             this.animCharge.speed = -1.0f;
-            this.animatedModel.animation.CrossFade(((PlayerAnimationName)PlayerAnimationName.Charge).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+            this.animatedModel.animation.CrossFade(PlayerAnimationName.Charge.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
         }
         else
         {
 			this.animCharge.wrapMode = WrapMode.ClampForever;
 			this.animCharge.speed = 1.0f;
-            this.animatedModel.animation.CrossFade(((PlayerAnimationName)PlayerAnimationName.Charge).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
-			this.animatedModel.animation.CrossFadeQueued(((PlayerAnimationName)PlayerAnimationName.ChargeIdle).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+            this.animatedModel.animation.CrossFade(PlayerAnimationName.Charge.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+			this.animatedModel.animation.CrossFadeQueued(PlayerAnimationName.ChargeIdle.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
         }       
 	}
 	
@@ -311,9 +311,9 @@ public class PlayerAnimation : AnimationController {
 	/// </summary>
 	public void PlayChargeAttack() {
 		if (this.isASnake && this.twoHanded) {
-			this.animatedModel.animation.CrossFade (((PlayerAnimationName)PlayerAnimationName.ChargeAttack).ToString(), 0.2f);
+			this.animatedModel.animation.CrossFade (PlayerAnimationName.ChargeAttack.ToString(), 0.2f);
 		}
-		this.animatedModel.animation.CrossFade(((PlayerAnimationName)PlayerAnimationName.ChargeAttack).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+		this.animatedModel.animation.CrossFade(PlayerAnimationName.ChargeAttack.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
 	}
 	
 	/// <summary>
@@ -321,7 +321,7 @@ public class PlayerAnimation : AnimationController {
 	/// </summary>
 	public void PlayFall(){
 		this.isInAir = true;
-		this.animatedModel.animation.CrossFade(((PlayerAnimationName)PlayerAnimationName.Fall).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+		this.animatedModel.animation.CrossFade(PlayerAnimationName.Fall.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
 	}
 	
 	/// <summary>
@@ -329,55 +329,55 @@ public class PlayerAnimation : AnimationController {
 	/// </summary>
 	public void PlayLanding(){
 		this.isInAir = false;
-		this.animatedModel.animation.Play(((PlayerAnimationName)PlayerAnimationName.Landing).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
+		this.animatedModel.animation.Play(PlayerAnimationName.Landing.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
 	}
 
 	/// <summary>
 	/// Plays the idle.
 	/// </summary>
 	public override void PlayIdle() {
-		this.animatedModel.animation.CrossFade(((BasicAnimation)BasicAnimation.Idle).ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+		this.animatedModel.animation.CrossFade(BasicAnimation.Idle.ToString() + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
 	}
 
 	/// <summary>
 	/// Plays the Death animation.
 	/// </summary>
 	public override void PlayDeath(){
-		this.animatedModel.animation.Play(((BasicAnimation)BasicAnimation.Death).ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
+		this.animatedModel.animation.Play(BasicAnimation.Death.ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
 	}
 
 	/// <summary>
 	/// Stops the Death animation.
 	/// </summary>
 	public override void StopDeath(){
-		this.animatedModel.animation.Stop(((BasicAnimation)BasicAnimation.Death).ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
+		this.animatedModel.animation.Stop(BasicAnimation.Death.ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
 	}
 
 	/// <summary>
 	/// Plays the boss intro.
 	/// </summary>
 	public void PlayBossIntro() {
-		this.animatedModel.animation.Play(((PlayerAnimationName)PlayerAnimationName.BossIntro).ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
+		this.animatedModel.animation.Play(PlayerAnimationName.BossIntro.ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
 	}
 
 	/// <summary>
 	/// Plays the boss death.
 	/// </summary>
 	public void PlayBossDeath() {
-		this.animatedModel.animation.Play(((PlayerAnimationName)PlayerAnimationName.BossDeath).ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
+		this.animatedModel.animation.Play(PlayerAnimationName.BossDeath.ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
 	}
 	
 	public void PlaySpinnerAttack() {
 		this.animSpinnerAttack.speed = 1;
 		this.animSpinnerAttack.wrapMode = WrapMode.ClampForever;
-		this.animatedModel.animation.CrossFade(((PlayerAnimationName)PlayerAnimationName.SpinnerAttack).ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+		this.animatedModel.animation.CrossFade(PlayerAnimationName.SpinnerAttack.ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
 	}
 	
 	public void StopSpinnerAttack() {
 		this.animSpinnerAttack.speed = -1;
 		this.animSpinnerAttack.time = this.animSpinnerAttack.length;
 		this.animSpinnerAttack.wrapMode = WrapMode.Once;
-		this.animatedModel.animation.CrossFade(((PlayerAnimationName)PlayerAnimationName.SpinnerAttack).ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
+		this.animatedModel.animation.CrossFade(PlayerAnimationName.SpinnerAttack.ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty), 0.2f);
 	}
 
 	public void SwitchWalkSound(bool onTar) {
@@ -403,9 +403,9 @@ public class PlayerAnimation : AnimationController {
 
 	public void StopChargeAnim() {
 		this.animChargeIdle.time = 0;
-		this.animatedModel.animation.Stop (((PlayerAnimationName)PlayerAnimationName.ChargeIdle).ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
+		this.animatedModel.animation.Stop (PlayerAnimationName.ChargeIdle.ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
 		this.animCharge.time = 0;
-		this.animatedModel.animation.Stop (((PlayerAnimationName)PlayerAnimationName.Charge).ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
+		this.animatedModel.animation.Stop (PlayerAnimationName.Charge.ToString () + (twoHanded ? TWO_HANDED_SUFFIX : string.Empty));
 	}
 
 	protected enum PlayerAnimationName {
