@@ -114,7 +114,7 @@ public class CharacterBase : MonoBehaviour
 				else
 					ascensionChange = Mathf.RoundToInt(_damages * _weapon.Ascension.modifier) - _damages;
 			}
-			var levelChange = Mathf.RoundToInt(_weapon.level * 0.3f * _damages);
+			var levelChange = Mathf.RoundToInt(_weapon.level * BaseWeapon.EXTRA_DAMMAGE_PER_WEAPON_LEVEL * _damages);
 			_damages += ascensionChange + levelChange;
 		}
 		currentHealth -= _damages;

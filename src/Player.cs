@@ -229,7 +229,7 @@ public class Player : CharacterBase
 		EnableMoveInput();
 		canUseMoveInput = true;
 		
-		maxHealth += Singletons.inventory.healthUpgradeCurrent * 15;
+		maxHealth += Singletons.inventory.healthUpgradeCurrent * Inventory.healthUpgradeValue;
 		Singletons.menu.hud.Init((int)maxHealth, true);
 		
 		base.Start();
@@ -806,7 +806,7 @@ public class Player : CharacterBase
 	
 	public void RestoreStormToken()
 	{
-		if (Singletons.inventory.stormTokenCurrent < 3 + Singletons.inventory.stormUpgradeCurrent)
+		if (Singletons.inventory.stormTokenCurrent < Inventory.stormTokenMax + Singletons.inventory.stormUpgradeCurrent)
 		{
 			Singletons.inventory.stormTokenCurrent++;
 			Singletons.menu.hud.AddToken();
