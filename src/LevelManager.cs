@@ -369,7 +369,7 @@ public class LevelManager : MonoBehaviour
 		if(_level == "Level_01")
 		{
 			levelNumber = 1;
-			maxComponent = 5;
+			maxComponent = UNLOCKED_LEVEL1;
 			
 			levelProgression = tempUnlockedComponentLevel1;
 			if(Singletons.inventory.spinnerMecanicUnlocked)
@@ -378,28 +378,28 @@ public class LevelManager : MonoBehaviour
 		else if(_level == "Level_02")
 		{
 			levelNumber = 2;
-			maxComponent = 4;
+			maxComponent = UNLOCKED_LEVEL2;
 			
 			levelProgression = tempUnlockedComponentLevel2;
 		}
 		else if(_level == "Level_03")
 		{
 			levelNumber = 3;
-			maxComponent = 5;
+			maxComponent = UNLOCKED_LEVEL3;
 			
 			levelProgression = tempUnlockedComponentLevel3;
 		}
 		else if(_level == "Level_04")
 		{
 			levelNumber = 4;
-			maxComponent = 5;
+			maxComponent = UNLOCKED_LEVEL4;
 			
 			levelProgression = tempUnlockedComponentLevel4;
 		}
 		else
 		{
 			levelNumber = 5;
-			maxComponent = 2;
+			maxComponent = UNLOCKED_LEVEL5;
 			
 			levelProgression = tempUnlockedComponentLevel5;
 			if(Singletons.inventory.eboniteArmorUnlocked)
