@@ -32,11 +32,11 @@ public class BaseWeapon : MonoBehaviour
 	#pragma warning disable 67
 	public event OnChargeAttacking OnChargeAttackingHandler;
 
-	public delegate void OnBlockMovement(bool isBlock);
+	public delegate void OnBlockMovement(bool isFree);
 	#pragma warning disable 67
 	public event OnBlockMovement OnBlockMovementHandler;
 
-	public delegate void OnBlockMoveInput(bool isBlock);
+	public delegate void OnBlockMoveInput(bool isFree);
 	#pragma warning disable 67
 	public event OnBlockMoveInput OnBlockMoveInputHandler;
 
