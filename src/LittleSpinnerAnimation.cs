@@ -26,7 +26,7 @@ public class LittleSpinnerAnimation : AnimationController {
 		
 		if (animSmallHit)
 		{
-			animSmallHit.layer = 20;
+			animSmallHit.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animSmallHit.wrapMode = WrapMode.Once;
 		}
 		else
@@ -34,7 +34,7 @@ public class LittleSpinnerAnimation : AnimationController {
 
 		if (animBigHit)
 		{
-			animBigHit.layer = 20;
+			animBigHit.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animBigHit.wrapMode = WrapMode.Once;
 		}
 		else

@@ -39,7 +39,7 @@ public class MysticAnimation : AnimationController {
 		
 		if (animAnticipation)
 		{
-			animAnticipation.layer = 15;
+			animAnticipation.layer = (int)AnimationBlendLayerIndex.SINGLE_MOVEMENT_ACTION;
 			animAnticipation.wrapMode = WrapMode.Once;
 		}
 		else
@@ -47,7 +47,7 @@ public class MysticAnimation : AnimationController {
 		
 		if (animAttack)
 		{
-			animAttack.layer = 15;
+			animAttack.layer = (int)AnimationBlendLayerIndex.SINGLE_MOVEMENT_ACTION;
 			animAttack.wrapMode = WrapMode.Once;
 		}
 		else
@@ -55,7 +55,7 @@ public class MysticAnimation : AnimationController {
 		
 		if (animAnticipationTeleport)
 		{
-			animAnticipationTeleport.layer = 15;
+			animAnticipationTeleport.layer = (int)AnimationBlendLayerIndex.SINGLE_MOVEMENT_ACTION;
 			animAnticipationTeleport.wrapMode = WrapMode.Once;
 		}
 		else
@@ -63,7 +63,7 @@ public class MysticAnimation : AnimationController {
 		
 		if (animTeleport)
 		{
-			animTeleport.layer = 15;
+			animTeleport.layer = (int)AnimationBlendLayerIndex.SINGLE_MOVEMENT_ACTION;
 			animTeleport.wrapMode = WrapMode.Once;
 		}
 		else
@@ -71,7 +71,7 @@ public class MysticAnimation : AnimationController {
 
 		if (animTeleportStandUp)
 		{
-			animTeleportStandUp.layer = 15;
+			animTeleportStandUp.layer = (int)AnimationBlendLayerIndex.SINGLE_MOVEMENT_ACTION;
 			animTeleportStandUp.wrapMode = WrapMode.Once;
 		}
 		else
@@ -79,7 +79,7 @@ public class MysticAnimation : AnimationController {
 		
 		if (animHurt)
 		{
-			animHurt.layer = 20;
+			animHurt.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animHurt.wrapMode = WrapMode.Once;
 		}
 		else

@@ -48,7 +48,7 @@ public class NinjaAnimation : AnimationController {
 		
 		if (animSmallHurt)
 		{
-			animSmallHurt.layer = 20;
+			animSmallHurt.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animSmallHurt.wrapMode = WrapMode.Once;
 		}
 		else
@@ -56,7 +56,7 @@ public class NinjaAnimation : AnimationController {
 
 		if (animBigHurt)
 		{
-			animBigHurt.layer = 20;
+			animBigHurt.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animBigHurt.wrapMode = WrapMode.Once;
 		}
 		else
@@ -72,7 +72,7 @@ public class NinjaAnimation : AnimationController {
 		
 		if (animAnticipation)
 		{
-			animAnticipation.layer = 15;
+			animAnticipation.layer = (int)AnimationBlendLayerIndex.SINGLE_MOVEMENT_ACTION;
 			animAnticipation.wrapMode = WrapMode.Once;
 		}
 		else
@@ -80,7 +80,7 @@ public class NinjaAnimation : AnimationController {
 		
 		if (animDashAttack)
 		{
-			animDashAttack.layer = 15;
+			animDashAttack.layer = (int)AnimationBlendLayerIndex.SINGLE_MOVEMENT_ACTION;
 			animDashAttack.wrapMode = WrapMode.Once;
 			animDashAttack.AddMixingTransform(torso);
 		}
@@ -89,7 +89,7 @@ public class NinjaAnimation : AnimationController {
 		
 		if (animAttack)
 		{
-			animAttack.layer = 15;
+			animAttack.layer = (int)AnimationBlendLayerIndex.SINGLE_MOVEMENT_ACTION;
 			animAttack.wrapMode = WrapMode.Once;
 		}
 		else
@@ -97,7 +97,7 @@ public class NinjaAnimation : AnimationController {
 		
 		if (animFall)
 		{
-			animFall.layer = 15;
+			animFall.layer = (int)AnimationBlendLayerIndex.SINGLE_MOVEMENT_ACTION;
 			animFall.wrapMode = WrapMode.Loop;
 		}
 		else
@@ -105,7 +105,7 @@ public class NinjaAnimation : AnimationController {
 		
 		if (animLanding)
 		{
-			animLanding.layer = 15;
+			animLanding.layer = (int)AnimationBlendLayerIndex.SINGLE_MOVEMENT_ACTION;
 			animLanding.wrapMode = WrapMode.Once;
 		}
 		else
