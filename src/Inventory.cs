@@ -557,17 +557,17 @@ public class Inventory : MonoBehaviour
 
     public int FindWeaponIndex(int configId)
     {
-		int warriorId = -1;
+		int weaponId = -1;
 		for (int i = 0; i < Singletons.userManager.saveGame.weaponConfigs.Length; i++)
 		{
 			if (configId == Singletons.userManager.saveGame.weaponConfigs[i].weaponConfigId)
 			{
-				warriorId = Singletons.userManager.saveGame.weaponConfigs[i].weaponId;
+				weaponId = Singletons.userManager.saveGame.weaponConfigs[i].weaponId;
 			}
 		}
 		foreach (ItemInfoWeapon weaponInfo in listWeaponInfo)
         {
-            if (weaponInfo.componentId == warriorId)
+            if (weaponInfo.componentId == weaponId)
             {
                 return weaponInfo.indexInArray;
             }
