@@ -26,7 +26,7 @@ public class ShrineMobileDisplay : BUFContainer
         btn_warrior = GetButton("btn_warrior");
         btn_warrior.setSound("Browsing");
 
-        btn_upgradeTutorial = (MovieClip)this.getChildByName<MovieClip>("btn_upgradeTutorial");
+        btn_upgradeTutorial = this.getChildByName<MovieClip>("btn_upgradeTutorial");
         btn_upgradeTutorial.mouseChildrenEnabled = false;
         btn_upgradeTutorial.mouseEnabled = false;
 
@@ -55,16 +55,16 @@ public class ShrineMobileDisplay : BUFContainer
 
     private void InitLabels()
     {
-        ((TextField)GetTXT("mc_gold.txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "mc_gold");
-        ((TextField)GetTXT("mc_saved.txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "mc_saved");
-        ((TextField)GetTXT("btn_continue.mc_label.txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "btn_continue");
-        ((TextField)GetTXT("btn_store.mc_label.txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "btn_store");
-        ((TextField)GetTXT("btn_upgrade.mc_label.txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "btn_upgrade");
-        ((TextField)GetTXT("btn_warrior.mc_label.txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "btn_warrior");
+        GetTXT("mc_gold.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "mc_gold");
+        GetTXT("mc_saved.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "mc_saved");
+        GetTXT("btn_continue.mc_label.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "btn_continue");
+        GetTXT("btn_store.mc_label.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "btn_store");
+        GetTXT("btn_upgrade.mc_label.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "btn_upgrade");
+        GetTXT("btn_warrior.mc_label.txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "btn_warrior");
 
-        ((TextField)((MovieClip)((MovieClip)((MovieClip)this.getChildByName<MovieClip>("btn_upgradeTutorial")).getChildByName<MovieClip>("mc_button")).getChildByName<MovieClip>("mc_label")).getChildByName<TextField>("txt_label")).text = Localization.Localize(LOCALIZATION_SECTION, "btn_upgrade");
+        this.getChildByName<MovieClip>("btn_upgradeTutorial").getChildByName<MovieClip>("mc_button").getChildByName<MovieClip>("mc_label").getChildByName<TextField>("txt_label").text = Localization.Localize(LOCALIZATION_SECTION, "btn_upgrade");
 
-        ((TextField)GetTXT("btn_continue.mc_label.txt_label")).colorTransform = new UnityEngine.Color(0, 0, 0);
+        GetTXT("btn_continue.mc_label.txt_label").colorTransform = new UnityEngine.Color(0, 0, 0);
     }
 
     private void InitTutorial()
