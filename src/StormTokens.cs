@@ -33,7 +33,7 @@ public class StormTokens : BUFAsset
             token5
         };
 
-        SetMaxToken(3);
+        SetMaxToken(Inventory.stormTokenMax);
     }
 
     public void SetMaxToken(int _maxTokens)

@@ -55,7 +55,7 @@ public class WeaponUpgradePanel : BUFAsset {
 		mc_powerBefore.getChildByName<TextField>("txt_label").text = currentWeapon.CalculatePower(currentWeapon.level).ToString();
 		obj_upgradeTokens.SetLevel(currentWeapon.level);
 
-		if(currentWeapon.level >= 5){
+		if(currentWeapon.level >= BaseWeapon.WEAPON_MAX_LEVEL){
 			// MAX level. Change interface as there is no more lvl to upgrade
 			btn_upgrade.setLocked();
 			btn_upgrade.display.removeEventListener(MouseEvent.CLICK, OnUpgradeClick);
