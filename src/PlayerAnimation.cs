@@ -107,28 +107,28 @@ public class PlayerAnimation : AnimationController {
 		}
 		
 		if(animFlinchHurt) {
-			animFlinchHurt.layer = 20;
+			animFlinchHurt.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animFlinchHurt.wrapMode = WrapMode.Once;
 		}else{
 			Debug.LogError("No flinch animation set for : " + gameObject.name);
 		}
 
 		if(animSmallHurt) {
-			animSmallHurt.layer = 20;
+			animSmallHurt.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animSmallHurt.wrapMode = WrapMode.Once;
 		}else{
 			Debug.LogError("No small hurt animation set for : " + gameObject.name);
 		}
 
 		if(animBigHurt) {
-			animBigHurt.layer = 20;
+			animBigHurt.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animBigHurt.wrapMode = WrapMode.Once;
 		}else{
 			Debug.LogError("No big hurt animation set for : " + gameObject.name);
 		}
 
 		if(animBigHurt_Standup) {
-			animBigHurt_Standup.layer = 20;
+			animBigHurt_Standup.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animBigHurt_Standup.wrapMode = WrapMode.Once;
 		}else{
 			Debug.LogError("No big hurt stand up animation set for : " + gameObject.name);
@@ -189,14 +189,14 @@ public class PlayerAnimation : AnimationController {
 		}
 
 		if(animFall) {
-			animFall.layer = 20;
+			animFall.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animFall.wrapMode = WrapMode.Loop;
 		}else{
 			Debug.LogError("No fall animation set for : " + gameObject.name);
 		}
 
 		if(animLanding) {
-			animLanding.layer = 20;
+			animLanding.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animLanding.wrapMode = WrapMode.Once;
 		}else{
 			Debug.LogError("No landing animation set for : " + gameObject.name);
@@ -217,7 +217,7 @@ public class PlayerAnimation : AnimationController {
 		}
 
 		if(animBossIntro) {
-			animBossIntro.layer = 20;
+			animBossIntro.layer = (int)AnimationBlendLayerIndex.SINGLE_ACTION;
 			animBossIntro.wrapMode = WrapMode.Once;
 		}else{
 			Debug.LogError("No intro boss animation set for : " + gameObject.name);
