@@ -77,7 +77,7 @@ public class LootManager : MonoBehaviour {
 		
 		outputLoot.Clear();
 		
-		bool  warpAdded = false;
+		bool  healthOrTokenAdded = false;
 		
 		// Add the container to the right array to allow adding loot afterward
 		if(_quantityCommon > 0)
@@ -150,12 +150,12 @@ public class LootManager : MonoBehaviour {
 						commonLootArray[indexArray].enumIndex == (int)Loot.Category.HEALTH_SMALL ||
 						commonLootArray[indexArray].enumIndex == (int)Loot.Category.STORM_TOKEN)
 					{
-						if(warpAdded == false)
+						if(healthOrTokenAdded == false)
 						{
-							warpAdded = true;
+							healthOrTokenAdded = true;
 							outputLoot.Add(lootLevelData[currentIndexLootTable].lootTable[commonLootArray[indexArray].enumIndex].prefabGO);
 						}
-						else if(warpAdded == true)
+						else if(healthOrTokenAdded == true)
 						{
 							outputLoot.Add(lootLevelData[currentIndexLootTable].lootTable[(int)Loot.Category.MONEY_SMALL].prefabGO);
 						}
