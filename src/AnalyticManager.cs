@@ -86,15 +86,13 @@ public class AnalyticManager : MonoBehaviour
 
     public static string GetTimeRoundToHalfHour()
     {
-        string tempTime = "";
         string hours = DateTime.Now.TimeOfDay.Hours + ":";
         string minutes = "" + (DateTime.Now.TimeOfDay.Minutes - (DateTime.Now.TimeOfDay.Minutes % 30));
         if (minutes != "30")
         {
             minutes = "00";
         }
-        tempTime = hours + minutes;
-        return tempTime;
+        return hours + minutes;
     }
 
     public static string GetUserType()

@@ -18,9 +18,7 @@ public class BeyWarriorConfig
 	[UnityEngine.NotRenamedAttribute]
 	public static BeyWarriorConfig New()
 	{
-		BeyWarriorConfig vResult = new BeyWarriorConfig() {
+		return new BeyWarriorConfig() {
 		};
-		
-		return vResult;
 	}
 }

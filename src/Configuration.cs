@@ -41,10 +41,7 @@ public class Configuration {
 
 	// Get
 	public static string GetConfig(string path, string id, string XMLid = null) {
-		string tmpString = string.Empty;
 		XMLNode node = XMLid == null ? XMLUtil.GetUniqueNode(defaultXml, path) : XMLUtil.GetUniqueNode(xmlById[XMLid], "data>" + path);
-		tmpString = XMLUtil.GetNodeValue(node, id);
-
-		return tmpString;
+		return XMLUtil.GetNodeValue(node, id);
 	}
 }

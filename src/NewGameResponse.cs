@@ -10,9 +10,7 @@ public class NewGameResponse
 	[UnityEngine.NotRenamedAttribute]
 	public static NewGameResponse New()
 	{
-		NewGameResponse vResult = new NewGameResponse() {
+		return new NewGameResponse() {
 		};
-		
-		return vResult;
 	}
 }

@@ -8,9 +8,7 @@ public class Preference
 	[UnityEngine.NotRenamedAttribute]
 	public static Preference New()
 	{
-		Preference vResult = new Preference() {
+		return new Preference() {
 		};
-		
-		return vResult;
 	}
 }

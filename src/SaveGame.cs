@@ -24,13 +24,11 @@ public class SaveGame
 	[UnityEngine.NotRenamedAttribute]
 	public static SaveGame New()
 	{
-		SaveGame vResult = new SaveGame() {
+		return new SaveGame() {
 			beyWarriorConfigs = new BeyWarriorConfig[0],
 			weaponConfigs = new WeaponConfig[0],
 			unlockedComponents = new UnlockedComponent[0],
 			preferences = new Preference[0]
 		};
-		
-		return vResult;
 	}
 }

@@ -18,7 +18,7 @@ public class StaticData
 	[UnityEngine.NotRenamedAttribute]
 	public static StaticData New()
 	{
-		StaticData vResult = new StaticData() {
+		return new StaticData() {
 			weapons = new WeaponStaticData[0],
 			spinners = new SpinnerStaticData[0],
 			weaponUpgrades = new WeaponUpgradeStaticData[0],
@@ -27,7 +27,5 @@ public class StaticData
 			stormTokenUpgrades = new TokenUpgradeStaticData[0],
 			beyWarriors = new BeyWarriorStaticData[0]
 		};
-		
-		return vResult;
 	}
 }

@@ -14,10 +14,8 @@ public class UserProgression
 	[UnityEngine.NotRenamedAttribute]
 	public static UserProgression New()
 	{
-		UserProgression vResult = new UserProgression() {
+		return new UserProgression() {
 			riftKeys = new string[0]
 		};
-		
-		return vResult;
 	}
 }

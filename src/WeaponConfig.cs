@@ -12,9 +12,7 @@ public class WeaponConfig
 	[UnityEngine.NotRenamedAttribute]
 	public static WeaponConfig New()
 	{
-		WeaponConfig vResult = new WeaponConfig() {
+		return new WeaponConfig() {
 		};
-		
-		return vResult;
 	}
 }
