@@ -8,9 +8,7 @@ public class TokenUpgradeStaticData
 	[UnityEngine.NotRenamedAttribute]
 	public static TokenUpgradeStaticData New()
 	{
-		TokenUpgradeStaticData vResult = new TokenUpgradeStaticData() {
+		return new TokenUpgradeStaticData() {
 		};
-		
-		return vResult;
 	}
 }

@@ -10,9 +10,7 @@ public class UnlockedComponent
 	[UnityEngine.NotRenamedAttribute]
 	public static UnlockedComponent New()
 	{
-		UnlockedComponent vResult = new UnlockedComponent() {
+		return new UnlockedComponent() {
 		};
-		
-		return vResult;
 	}
 }

@@ -14,9 +14,7 @@ public class WeaponStaticData
 	[UnityEngine.NotRenamedAttribute]
 	public static WeaponStaticData New()
 	{
-		WeaponStaticData vResult = new WeaponStaticData() {
+		return new WeaponStaticData() {
 		};
-		
-		return vResult;
 	}
 }

@@ -12,9 +12,7 @@ public class WeaponUpgradeStaticData
 	[UnityEngine.NotRenamedAttribute]
 	public static WeaponUpgradeStaticData New()
 	{
-		WeaponUpgradeStaticData vResult = new WeaponUpgradeStaticData() {
+		return new WeaponUpgradeStaticData() {
 		};
-		
-		return vResult;
 	}
 }
