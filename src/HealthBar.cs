@@ -35,9 +35,9 @@ public class HealthBar : BUFAsset
         UpdateBarDisplay();
     }
 
-    public void IncreaseMaxHealth(int _maxHealth)
+    public void IncreaseMaxHealth(int _value)
     {
-        maxHealth += _maxHealth;
+        maxHealth += _value;
         backgroundScale += 0.15f;
         fillScale += 0.15f;
         mc_border.scaleX = backgroundScale;

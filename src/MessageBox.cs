@@ -10,8 +10,8 @@ public class MessageBox : BUFAsset
 
     private MovieClip mc_picture;
     private MovieClip mc_messageBox;
-    private pumpkin.text.TextField mc_description;
-    private pumpkin.text.TextField mc_title;
+    private pumpkin.text.TextField txt_description;
+    private pumpkin.text.TextField txt_title;
 
     public MessageBox(MovieClip _display) : base(_display)
     {
@@ -19,8 +19,8 @@ public class MessageBox : BUFAsset
         mc_picture = display.getChildByName<MovieClip>("mc_picture");
         mc_picture.gotoAndStop(1);
 
-        mc_description = (mc_messageBox.getChildByName<MovieClip>("mc_description")).getChildByName<pumpkin.text.TextField>("txt_label");
-        mc_title = (mc_messageBox.getChildByName<MovieClip>("mc_title")).getChildByName<pumpkin.text.TextField>("txt_label");
+        txt_description = (mc_messageBox.getChildByName<MovieClip>("mc_description")).getChildByName<pumpkin.text.TextField>("txt_label");
+        txt_title = (mc_messageBox.getChildByName<MovieClip>("mc_title")).getChildByName<pumpkin.text.TextField>("txt_label");
 
         display.stop();
     }
@@ -39,10 +39,10 @@ public class MessageBox : BUFAsset
 
         if (_title != string.Empty)
         {
-            mc_title.text = _title;
-            mc_description.text = _description;
+            txt_title.text = _title;
+            txt_description.text = _description;
 
-            if (mc_description.numLines == 1)
+            if (txt_description.numLines == 1)
             {
                 mc_messageBox.gotoAndStop(mediumTitleLabel);
             }
@@ -53,13 +53,13 @@ public class MessageBox : BUFAsset
         }
         else
         {
-            mc_description.text = _description;
+            txt_description.text = _description;
 
-            if (mc_description.numLines == 1)
+            if (txt_description.numLines == 1)
             {
                 mc_messageBox.gotoAndStop(smallLabel);
             }
-            else if (mc_description.numLines == 2)
+            else if (txt_description.numLines == 2)
             {
                 mc_messageBox.gotoAndStop(mediumLabel);
             }
