@@ -543,7 +543,7 @@ public class Inventory : MonoBehaviour
         return null;
     }
 	
-	public int FindBeywarriorConfigID(int configID)
+	public int FindBeywarriorConfigIndex(int configID)
 	{
 		for (int i = 0; i < Singletons.userManager.saveGame.beyWarriorConfigs.Length; i++)
 		{

@@ -73,8 +73,8 @@ public class InventoryArmorMobileDisplay : BUFContainer
 	{
 		if (Singletons.userManager.saveGame != null)
 		{
-			int id = Singletons.inventory.FindBeywarriorConfigID(Singletons.userManager.saveGame.equippedBeyWarriorConfigId);
-			Singletons.userManager.saveGame.beyWarriorConfigs[id].eboniteArmorEquipped = false;
+			int configIndex = Singletons.inventory.FindBeywarriorConfigIndex(Singletons.userManager.saveGame.equippedBeyWarriorConfigId);
+			Singletons.userManager.saveGame.beyWarriorConfigs[configIndex].eboniteArmorEquipped = false;
 		}
 		
 		(Singletons.inventory.GetCurrentArmor() as ItemInfoArmor).isEboniteEquiped = false;
@@ -89,8 +89,8 @@ public class InventoryArmorMobileDisplay : BUFContainer
 	{
 		if (Singletons.userManager.saveGame != null)
 		{
-			int id = Singletons.inventory.FindBeywarriorConfigID(Singletons.userManager.saveGame.equippedBeyWarriorConfigId);
-			Singletons.userManager.saveGame.beyWarriorConfigs[id].eboniteArmorEquipped = true;
+			int configIndex = Singletons.inventory.FindBeywarriorConfigIndex(Singletons.userManager.saveGame.equippedBeyWarriorConfigId);
+			Singletons.userManager.saveGame.beyWarriorConfigs[configIndex].eboniteArmorEquipped = true;
 		}
 		
 		(Singletons.inventory.GetCurrentArmor() as ItemInfoArmor).isEboniteEquiped = true;

@@ -33,8 +33,8 @@ public class InventoryMobileDisplay : BUFContainer
 		// adding 'Ebonite' if eboniteArmor equipped
 		if (Singletons.userManager.saveGame != null)
 		{
-			int id = Singletons.inventory.FindBeywarriorConfigID(Singletons.userManager.saveGame.equippedBeyWarriorConfigId);
-			if (Singletons.userManager.saveGame.beyWarriorConfigs[id].eboniteArmorEquipped)
+			int configIndex = Singletons.inventory.FindBeywarriorConfigIndex(Singletons.userManager.saveGame.equippedBeyWarriorConfigId);
+			if (Singletons.userManager.saveGame.beyWarriorConfigs[configIndex].eboniteArmorEquipped)
 			{
 				armorName += "Ebonite";
 			}

@@ -280,15 +280,15 @@ public class UserManager : MonoBehaviour
 	public void InitBeyWarrior()
 	{
 
-		int beyWarriorIndex = Singletons.inventory.FindBeywarriorConfigID( Singletons.userManager.saveGame.equippedBeyWarriorConfigId);
-		int warriorIndex = Singletons.inventory.FindWarriorIndex(Singletons.userManager.saveGame.beyWarriorConfigs[beyWarriorIndex].beyWarriorId);
+		int configIndex = Singletons.inventory.FindBeywarriorConfigIndex( Singletons.userManager.saveGame.equippedBeyWarriorConfigId);
+		int warriorIndex = Singletons.inventory.FindWarriorIndex(Singletons.userManager.saveGame.beyWarriorConfigs[configIndex].beyWarriorId);
 		Singletons.inventory.SetCurrentBeywarrior(warriorIndex);
 		
 		
-		int weaponIndex = Singletons.inventory.FindWeaponIndex(Singletons.userManager.saveGame.beyWarriorConfigs[beyWarriorIndex].weaponConfigId);
+		int weaponIndex = Singletons.inventory.FindWeaponIndex(Singletons.userManager.saveGame.beyWarriorConfigs[configIndex].weaponConfigId);
 		Singletons.inventory.SetCurrentWeapon(weaponIndex);
 		
-		int spinnerIndex = Singletons.inventory.FindSpinnerIndex(Singletons.userManager.saveGame.beyWarriorConfigs[beyWarriorIndex].spinnerId);
+		int spinnerIndex = Singletons.inventory.FindSpinnerIndex(Singletons.userManager.saveGame.beyWarriorConfigs[configIndex].spinnerId);
 		Singletons.inventory.SetCurrentSpinner(spinnerIndex);
 
 		for(int i = 0 ; i < this.saveGame.beyWarriorConfigs.Length ; i++)
