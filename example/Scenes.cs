@@ -176,7 +176,7 @@ public static class Scenes
 		}
 
 		// weapons: blades and daggers are held in both hands, the others are two-handed; each part has a trail
-		System.Func<GameObject, string, GameObject> blade = (parent, name) =>
+		System.Func<GameObject, string, GameObject> trailedPart = (parent, name) =>
 		{
 			GameObject go = Child(parent, name);
 			Child(go, "Trail").AddComponent<TrailRenderer>();
@@ -191,7 +191,7 @@ public static class Scenes
 			if (heavy)
 			{
 				TwoHandedWeapon twoHanded = prefab.AddComponent<TwoHandedWeapon>();
-				twoHanded.weapon = blade(prefab, "Weapon");
+				twoHanded.weapon = trailedPart(prefab, "Weapon");
 				twoHanded.dummyFX = Child(twoHanded.weapon, "FXDummy");
 				twoHanded.crystalAscensionFX = crystalFX;
 				twoHanded.darknessAscensionFX = darknessFX;
@@ -201,9 +201,9 @@ public static class Scenes
 			else
 			{
 				DualWieldWeapon dual = prefab.AddComponent<DualWieldWeapon>();
-				dual.rightWeapon = blade(prefab, "RightWeapon");
+				dual.rightWeapon = trailedPart(prefab, "RightWeapon");
 				dual.rightDummy = Child(dual.rightWeapon, "FXDummy");
-				dual.leftWeapon = blade(prefab, "LeftWeapon");
+				dual.leftWeapon = trailedPart(prefab, "LeftWeapon");
 				dual.leftDummy = Child(dual.leftWeapon, "FXDummy");
 				dual.crystalAscensionFX = crystalFX;
 				dual.darknessAscensionFX = darknessFX;
